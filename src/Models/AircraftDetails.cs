@@ -1,0 +1,64 @@
+namespace ObleVel.Models
+{
+    /// <summary>
+    /// Holds an aircraft's type, weight, seating, owner email, and ownership structure as plain
+    /// strings; with only setters, the values can be written but never read back through the
+    /// properties.
+    /// </summary>
+    public class AircraftDetails
+    {
+        private string aircraftType;
+        /// <summary>
+        /// Weight and seating are stored as text, so any numeric use of them has to parse them
+        /// first.
+        /// </summary>
+        private string maxAircraftTakeoffWeight;
+        private string seatingCapacity;
+        private string email;
+        private string ownershipStructure;
+
+        public AircraftDetails()
+        {
+        }
+
+        public string AircraftType
+        {
+            set
+            {
+                aircraftType = value;
+            }
+        }
+
+        public string MaxAircraftTakeoffWeight
+        {
+            set
+            {
+                maxAircraftTakeoffWeight = value;
+            }
+        }
+
+        public string SeatingCapacity
+        {
+            set
+            {
+                seatingCapacity = value;
+            }
+        }
+
+        public string Email
+        {
+            set
+            {
+                email = value;
+            }
+        }
+
+        public string OwnershipStructure
+        {
+            set
+            {
+                ownershipStructure = value;
+            }
+        }
+    }
+}

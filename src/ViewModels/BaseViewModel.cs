@@ -1,0 +1,37 @@
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+
+namespace ObleVel.ViewModels
+{
+    public class BaseViewModel : INotifyPropertyChanged
+    {
+        // Variables to generate boolean on whether UI is busy
+        bool isBusy;
+        /// <summary>
+        /// The setter raises no PropertyChanged, so bindings only see the value that was current
+        /// when they first read it.
+        /// </summary>
+        public bool IsBusy
+        {
+            get { return isBusy; }
+            set { isBusy = value; }
+        }
+
+        // Variable to generate UI title
+        string title;
+        public string Title
+        {
+            get { return title; }
+            set { title = value; }
+        }
+
+        // Checks whether property inside UI has changed, and changes it as neccessary
+        public event PropertyChangedEventHandler PropertyChanged;
+        /// <summary>
+        /// CallerMemberName fills in the calling property's name, so setters can call this without
+        /// arguments and renaming a property keeps its notifications right.
+        /// </summary>
+        protected void OnPropertyChanged([CallerMemberName] string propertyName = "")
+           => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+    }
+}

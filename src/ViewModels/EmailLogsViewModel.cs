@@ -1,0 +1,100 @@
+using System.Net.Http.Headers;
+using ObleVel.Models;
+using ObleVel.Services;
+using CommunityToolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.Input;
+using Newtonsoft.Json;
+using System.Text;
+using System.Net.Http;
+
+namespace ObleVel.ViewModels;
+
+public partial class EmailLogsViewModel : ObservableObject
+{
+    [ObservableProperty] private List<Flights> flightDataForEmail;
+    [ObservableProperty] private List<Passengers2> passengerDataForEmail;
+    [ObservableProperty] private string currentYear;
+    [ObservableProperty] private string emailAddress;
+    [ObservableProperty] private string advisorEmailAddress;
+    [ObservableProperty] private string passengersOrFlights;
+
+    public EmailLogsViewModel()
+	{
+    }
+
+    /// <summary>
+    /// The generated command wraps this async void method, so an exception from the request or the
+    /// alert is not caught here and is not awaited by the caller.
+    /// </summary>
+    [RelayCommand]
+    public async void SendEmailLogs()
+    {
+        // Any value other than exactly "Flights", including null, takes the passenger branch.
+        if (PassengersOrFlights == "Flights")
+        {
+            FlightRootObject flightRoot = new FlightRootObject();
+            // The user's address goes in FailedEmail and the advisor's in Advisor; the year is
+            // sent as the string held in CurrentYear.
+            flightRoot.FailedEmail = EmailAddress;
+            flightRoot.Flights = FlightDataForEmail;
+            flightRoot.Year = CurrentYear;
+            flightRoot.Advisor = AdvisorEmailAddress;
+
+            string jsonString = JsonConvert.SerializeObject(flightRoot);
+            StringContent content = new StringContent(jsonString, Encoding.UTF8, "application/json");
+
+            // MaxResponseContentBufferSize of 256000 bytes makes reading a larger reply throw
+            // instead of buffering it.
+            using (var httpClient = new HttpClient() { MaxResponseContentBufferSize = 256000 })
+            {
+                httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+
+                // send POST request
+                using (var response = await httpClient.PostAsync("https://flight-log-api.example/EmailFlights", content))
+                {
+                    // The body is read before checking the status so the service's own text is
+                    // shown on success and on failure alike.
+                    string apiResponse = await response.Content.ReadAsStringAsync();
+                    if (response.IsSuccessStatusCode)
+                    {
+                        await App.Current.MainPage.DisplayAlert("LormeVia", apiResponse, "Ok");
+                    }
+                    else
+                    {
+                        await App.Current.MainPage.DisplayAlert("LormeVia", apiResponse, "Ok");
+                    }
+                }
+            }
+        }
+        else
+        {
+            PassengerRootObject passengerRoot = new PassengerRootObject();
+            // Passenger logs carry only the user's address in Person, with no year or advisor.
+            passengerRoot.Person = EmailAddress;
+            passengerRoot.Passengers = PassengerDataForEmail;
+
+            string jsonString = JsonConvert.SerializeObject(passengerRoot);
+            StringContent content = new StringContent(jsonString, Encoding.UTF8, "application/json");
+
+            using (var httpClient = new HttpClient() { MaxResponseContentBufferSize = 256000 })
+            {
+                httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+
+                // send POST request
+                using (var response = await httpClient.PostAsync("https://flight-log-api.example/EmailLogs", content))
+                {
+                    string apiResponse = await response.Content.ReadAsStringAsync();
+                    if (response.IsSuccessStatusCode)
+                    {
+                        // Both outcomes show the same title and the raw reply text.
+                        await App.Current.MainPage.DisplayAlert("Welcome To LormeVia", apiResponse, "Ok");
+                    }
+                    else
+                    {
+                        await App.Current.MainPage.DisplayAlert("Welcome To LormeVia", apiResponse, "Ok");
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,71 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Net.Http;
+using System.Threading.Tasks;
+using Microsoft.Maui.Controls;
+using ObleVel.Models;
+using ObleVel.Views;
+using System.Text.Json;
+using Newtonsoft.Json;
+
+namespace ObleVel.ViewModels
+{
+    /// <summary>
+    /// Loads SIFL details from the backend into a list when UpdateResults runs.
+    /// </summary>
+    public class SIFLDetailsMainViewModel : BaseViewModel
+    {
+        public Command UpdateResults { get; }
+        private readonly Command _toggleSearchBoxCommand;
+
+
+        private string currentYear;
+        ObservableCollection<SIFLDetails> siflResultsList;
+
+
+
+        public SIFLDetailsMainViewModel()
+        {
+
+            UpdateResults = new Command(async () => await SIFLDetailsRecieve());
+
+
+
+
+        }
+
+        public string CurrentYear { set => currentYear = value.ToString(); }
+
+        public ObservableCollection<SIFLDetails> SIFLResultsList
+        {
+            set
+            {
+                siflResultsList = value;
+            }
+        }
+
+
+
+
+        async Task SIFLDetailsRecieve()
+        {
+
+            //JSON Response for the SIFLResults
+            using HttpClient client = new();
+            var responseData = await client.GetAsync($"https://backend.example/getSIFLDetails");
+
+            SIFLResultsList = new ObservableCollection<SIFLDetails>();
+
+            //Converting response to JSON string & deserializing string into the necessary model
+            string json = await responseData.Content.ReadAsStringAsync();
+            // The response is read as one SIFLDetails object and added as the only item of a fresh
+            // list.
+            var jsonApiResponse = JsonConvert.DeserializeObject<SIFLDetails>(json);
+            siflResultsList.Add(jsonApiResponse);
+            // Stores the raw JSON text, not a year value.
+            CurrentYear = json;
+        }
+
+
+    }
+}

@@ -1,0 +1,73 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Net.Http;
+using System.Threading.Tasks;
+using Microsoft.Maui.Controls;
+using ObleVel.Models;
+using ObleVel.Views;
+using System.Text.Json;
+using Newtonsoft.Json;
+
+namespace ObleVel.ViewModels
+{
+    /// <summary>
+    /// Loads passenger details from the backend into a list when UpdateResults runs.
+    /// </summary>
+    public class ShowPassengersViewModel : BaseViewModel
+    {
+        public Command UpdateResults { get; }
+        private readonly Command _toggleSearchBoxCommand;
+
+
+        private string currentYear;
+        ObservableCollection<Passengers2> passengersResultsList;
+
+
+
+        public ShowPassengersViewModel()
+        {
+
+            UpdateResults = new Command(async () => await PassengersDetailsRecieve());
+
+            
+
+
+        }
+
+        public string CurrentYear { set => currentYear = value.ToString(); }
+
+        public ObservableCollection<Passengers2> PassengersResultsList
+        {
+            set
+            {
+                passengersResultsList = value;
+            }
+        }
+
+        
+
+
+        async Task PassengersDetailsRecieve()
+        {
+
+            //JSON Response for the PassengersResults
+            using HttpClient client = new();
+            var responseData = await client.GetAsync($"https://backend.example/getPassengersDetails");
+
+            // The setter replaces the list, so each run starts from an empty collection before the
+            // single result is added.
+            PassengersResultsList = new ObservableCollection<Passengers2>();
+
+            //Converting response to JSON string & deserializing string into the necessary model
+            string json = await responseData.Content.ReadAsStringAsync();
+            // The response is read as a single Passengers2 object, and that one item is added to
+            // the list.
+            var jsonApiResponse = JsonConvert.DeserializeObject<Passengers2>(json);
+            passengersResultsList.Add(jsonApiResponse);
+            // The raw JSON text is stored here, not a year value.
+            CurrentYear = json;
+        }
+
+
+    }
+}
