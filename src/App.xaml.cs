@@ -1,3 +1,8 @@
+using Newtonsoft.Json;
+using ObleVel.Helpers;
+using ObleVel.Models;
+using ObleVel.ViewModels;
+
 namespace ObleVel
 {
     public partial class App 
@@ -43,7 +48,73 @@ namespace ObleVel
 		public App()
 		{
 			InitializeComponent();
+			MainPage = new AppShell();
+		}
 
+		/// <summary>The running app.</summary>
+		public static App Instance => (App)Current;
+
+		/// <summary>The signed-in user's data, read from its file when the app starts.</summary>
+		public static LocalUserData LocalStorage { get; } = ReadUserData();
+
+		static LocalUserData ReadUserData()
+		{
+			var data = new LocalUserData();
+			data.GetUserDataFromFile();
+			return data;
+		}
+
+		/// <summary>Stores the subscription state and lets the app be configured when it is "Allow".</summary>
+		public Task<bool> PaidStatus(LoginSuccess status)
+		{
+			LocalStorage.SubStart = status.SubStart ?? LocalStorage.SubStart;
+			LocalStorage.Plan = status.Plan ?? LocalStorage.Plan;
+			return PaidStatus(status.SubStatus);
+		}
+
+		public Task<bool> PaidStatus(string subStatus)
+		{
+			LocalStorage.SubStatus = subStatus;
+			LocalStorage.SaveUserDataToFile();
+			BaseViewModel.canConfigure = subStatus == "Allow";
+			return Task.FromResult(BaseViewModel.canConfigure);
+		}
+
+		/// <summary>Signs in at the account service with the stored credentials.</summary>
+		public Task<bool> WebTrackingLogin() => CheckWithWebtrackingAccount(LocalStorage.Email, LocalStorage.Password);
+
+		/// <summary>
+		/// Signs in at the account service; on success stores the credentials, the names and the app
+		/// API's token for the user.
+		/// </summary>
+		public async Task<bool> CheckWithWebtrackingAccount(string email, string password)
+		{
+			try
+			{
+				var values = new Dictionary<string, string> { ["id"] = email, ["password"] = password, ["prog"] = "ObleVel" };
+				string uriString = Constants.AccountServiceUrl + "api_account_webtracking_login.php?username=" + Uri.EscapeDataString(email ?? "") + "&appname=ObleVel";
+				var response = await client.PostAsync(uriString, new FormUrlEncodedContent(values));
+				if (response.StatusCode != System.Net.HttpStatusCode.OK)
+					return false;
+				var login = JsonConvert.DeserializeObject<LoginSuccess>(await response.Content.ReadAsStringAsync());
+				if (login?.Login != "SUCCESS")
+					return false;
+
+				LocalStorage.Email = email;
+				LocalStorage.Password = password;
+				LocalStorage.FirstName = login.FirstName;
+				LocalStorage.LastName = login.LastName;
+				LocalStorage.SaveUserDataToFile();
+				await SecureStorage.Default.SetAsync(Constants.USERNAME, email);
+				await SecureStorage.Default.SetAsync(Constants.TOKEN_SETTING, login.Token ?? "");
+				Preferences.Set("Key", Constants.TOKEN_SETTING);
+				return true;
+			}
+			catch (Exception e)
+			{
+				System.Diagnostics.Debug.WriteLine("Sign-in failed: " + e.Message);
+				return false;
+			}
 		}
     }
 }

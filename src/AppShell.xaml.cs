@@ -13,4 +13,14 @@ public partial class AppShell : Shell
         Routing.RegisterRoute(nameof(Account), typeof(Account));
 
     }
+
+    /// <summary>Shows or hides the busy indicator while a request runs; callable from any thread.</summary>
+    public void ShowLoading(bool show) => MainThread.BeginInvokeOnMainThread(() => IsBusy = show);
+
+    /// <summary>Refreshes the menu for the signed-in user: the Log In entry names who is signed in.</summary>
+    public void ReloadMenuItems() => MainThread.BeginInvokeOnMainThread(() =>
+    {
+        foreach (var item in Items.Where(i => i.Route == "LogIn"))
+            item.Title = string.IsNullOrEmpty(App.LocalStorage.Email) ? "Log In" : "Log In (" + App.LocalStorage.Email + ")";
+    });
 }

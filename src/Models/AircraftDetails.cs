@@ -29,6 +29,9 @@ namespace ObleVel.Models
             }
         }
 
+        /// <summary>The name that the flight screen's aircraft picker shows: the aircraft's type.</summary>
+        public string AircraftName => aircraftType;
+
         public string MaxAircraftTakeoffWeight
         {
             set

@@ -681,6 +681,14 @@ public class AccountViewModel : BaseViewModel
     }
 
 
+    /// <summary>Resets the user data file after the account is deleted.</summary>
+    public static void InitDataFile()
+    {
+        App.LocalStorage.Email = App.LocalStorage.Password = App.LocalStorage.FirstName = App.LocalStorage.LastName = null;
+        App.LocalStorage.SubStatus = App.LocalStorage.SubStart = App.LocalStorage.Plan = null;
+        App.LocalStorage.SaveUserDataToFile();
+    }
+
     static string filterDate(string dateToFilter)
     {
         if (dateToFilter != null && dateToFilter != "")

@@ -25,6 +25,30 @@ namespace ObleVel.ViewModels
             set { title = value; }
         }
 
+        /// <summary>Whether the signed-in user's subscription lets the app be configured; App.PaidStatus sets it.</summary>
+        public static bool canConfigure;
+
+        bool loadingIndicatorShow;
+        public bool LoadingIndicatorShow
+        {
+            get => loadingIndicatorShow;
+            set => SetProperty(ref loadingIndicatorShow, value);
+        }
+
+        /// <summary>Loads what the page needs; the page runs it each time it appears.</summary>
+        protected virtual Task OnDataLoadAsync() => Task.CompletedTask;
+
+        public Task LoadDataAsync() => OnDataLoadAsync();
+
+        protected bool SetProperty<T>(ref T field, T value, [CallerMemberName] string propertyName = "")
+        {
+            if (EqualityComparer<T>.Default.Equals(field, value))
+                return false;
+            field = value;
+            OnPropertyChanged(propertyName);
+            return true;
+        }
+
         // Checks whether property inside UI has changed, and changes it as neccessary
         public event PropertyChangedEventHandler PropertyChanged;
         /// <summary>

@@ -68,6 +68,7 @@ namespace ObleVel.ViewModels
 
         public ObservableCollection<string> AircraftType
         {
+            get => aircraftType;
             set { SetProperty(ref aircraftType, value); }
         }
 
@@ -1050,19 +1051,18 @@ namespace ObleVel.ViewModels
         }
        
         /// <summary>
-        /// Collects each slot's coalesced result and, once the count reaches 8 and the fill flag is
-        /// set, copies the values back into the bound properties so the screen shows them.
+        /// Collects each slot's coalesced result and, once all eight blocks are in and the fill flag
+        /// is set, copies the values back into the bound properties so the screen shows them.
         /// </summary>
         private void PassengersVM_Passengers(PassengersViewModel sender, Passengers arg)
         {
             appendpassengerarray.Add(arg.Coalesce());
 
-            if (appendpassengerarray.Count == 8 && fillthepassengervariablesemptystringbool == true) {
+            if (appendpassengerarray.Count == 8 * PassengersViewModel.SlotBlock && fillthepassengervariablesemptystringbool == true) {
                
 
-                // Slot 1 reads consecutive entries 0 to 11, with Repo at 1. Each later slot starts
-                // 22 entries after the previous one: slot 2 at 22, slot 3 at 44, up to slot 8 at
-                // 154. Within a slot the name is at +0, the responsible employee at +2, the flags
+                // Slot 1 starts at 0, with Repo at 1. Each later slot starts 22 entries after the
+                // previous one: slot 2 at 22, slot 3 at 44, up to slot 8 at 154. Within a slot the name is at +0, the responsible employee at +2, the flags
                 // at +3 to +8, the flight type at +10, commuting at +11 and entertainment at +12.
                 Passenger1 = appendpassengerarray[0];
                 // Repo is taken only from slot 1's block; the matching position in later blocks is
@@ -1077,9 +1077,9 @@ namespace ObleVel.ViewModels
                 FivePercentOwner1 = appendpassengerarray[6] == "True";
                 AgeUnder21 = appendpassengerarray[7] == "True";
                 EmployeeSpouseDependent1 = appendpassengerarray[8] == "True";
-                FlightType1 = appendpassengerarray[9];
-                Commuting1 = appendpassengerarray[10] == "True";
-                Entertainment1 = appendpassengerarray[11] == "True";
+                FlightType1 = appendpassengerarray[10];
+                Commuting1 = appendpassengerarray[11] == "True";
+                Entertainment1 = appendpassengerarray[12] == "True";
 
                 //placestart
                 Passenger2 = appendpassengerarray[22];
@@ -1174,6 +1174,9 @@ namespace ObleVel.ViewModels
                 Entertainment8 = appendpassengerarray[166] == "True";
                 //placeend
 
+                divarraytemp = Enumerable.Range(0, 8).Select(i => appendpassengerarray[i * PassengersViewModel.SlotBlock]).ToArray();
+                appendpassengerarray.Clear();
+
                 
 
               
@@ -1181,6 +1184,87 @@ namespace ObleVel.ViewModels
             }
            
         }
+        // The round trip of the eight slots through PassengersViewModel: every entry of every block,
+        // then each slot's passenger name ("" when empty), which the save's checks read.
+        private readonly List<string> appendpassengerarray = new List<string>();
+        private string[] divarraytemp = { "", "", "", "", "", "", "", "" };
+        private bool fillthepassengervariablesemptystringbool = true;
+
+        /// <summary>Puts the passengers that the Passengers screen sends into the flight's slots.</summary>
+        private void PassengersViewModel_Passengers(PassengersViewModel sender, Passenger args)
+        {
+            Passenger1 = args.Passenger1; Passenger2 = args.Passenger2; Passenger3 = args.Passenger3; Passenger4 = args.Passenger4; Passenger5 = args.Passenger5; Passenger6 = args.Passenger6; Passenger7 = args.Passenger7; Passenger8 = args.Passenger8;
+            ResponsibleEmployee1 = args.ResponsibleEmployee1; ResponsibleEmployee2 = args.ResponsibleEmployee2; ResponsibleEmployee3 = args.ResponsibleEmployee3; ResponsibleEmployee4 = args.ResponsibleEmployee4; ResponsibleEmployee5 = args.ResponsibleEmployee5; ResponsibleEmployee6 = args.ResponsibleEmployee6; ResponsibleEmployee7 = args.ResponsibleEmployee7; ResponsibleEmployee8 = args.ResponsibleEmployee8;
+            NamedExecutiveOfficer1 = args.NamedExecutiveOfficer1; NamedExecutiveOfficer2 = args.NamedExecutiveOfficer2; NamedExecutiveOfficer3 = args.NamedExecutiveOfficer3; NamedExecutiveOfficer4 = args.NamedExecutiveOfficer4; NamedExecutiveOfficer5 = args.NamedExecutiveOfficer5; NamedExecutiveOfficer6 = args.NamedExecutiveOfficer6; NamedExecutiveOfficer7 = args.NamedExecutiveOfficer7; NamedExecutiveOfficer8 = args.NamedExecutiveOfficer8;
+            ControlPerson1 = args.ControlPerson1; ControlPerson2 = args.ControlPerson2; ControlPerson3 = args.ControlPerson3; ControlPerson4 = args.ControlPerson4; ControlPerson5 = args.ControlPerson5; ControlPerson6 = args.ControlPerson6; ControlPerson7 = args.ControlPerson7; ControlPerson8 = args.ControlPerson8;
+            SpecifiedIndividual1 = args.SpecifiedIndividual1; SpecifiedIndividual2 = args.SpecifiedIndividual2; SpecifiedIndividual3 = args.SpecifiedIndividual3; SpecifiedIndividual4 = args.SpecifiedIndividual4; SpecifiedIndividual5 = args.SpecifiedIndividual5; SpecifiedIndividual6 = args.SpecifiedIndividual6; SpecifiedIndividual7 = args.SpecifiedIndividual7; SpecifiedIndividual8 = args.SpecifiedIndividual8;
+            FivePercentOwner1 = args.FivePercentOwner1; FivePercentOwner2 = args.FivePercentOwner2; FivePercentOwner3 = args.FivePercentOwner3; FivePercentOwner4 = args.FivePercentOwner4; FivePercentOwner5 = args.FivePercentOwner5; FivePercentOwner6 = args.FivePercentOwner6; FivePercentOwner7 = args.FivePercentOwner7; FivePercentOwner8 = args.FivePercentOwner8;
+            AgeUnder21 = args.Under21; AgeUnder22 = args.Under22; AgeUnder23 = args.Under23; AgeUnder24 = args.Under24; AgeUnder25 = args.Under25; AgeUnder26 = args.Under26; AgeUnder27 = args.Under27; AgeUnder28 = args.Under28;
+            EmployeeSpouseDependent1 = args.EmployeeSpouseDependent1; EmployeeSpouseDependent2 = args.EmployeeSpouseDependent2; EmployeeSpouseDependent3 = args.EmployeeSpouseDependent3; EmployeeSpouseDependent4 = args.EmployeeSpouseDependent4; EmployeeSpouseDependent5 = args.EmployeeSpouseDependent5; EmployeeSpouseDependent6 = args.EmployeeSpouseDependent6; EmployeeSpouseDependent7 = args.EmployeeSpouseDependent7; EmployeeSpouseDependent8 = args.EmployeeSpouseDependent8;
+            FlightType1 = args.FlightType1; FlightType2 = args.FlightType2; FlightType3 = args.FlightType3; FlightType4 = args.FlightType4; FlightType5 = args.FlightType5; FlightType6 = args.FlightType6; FlightType7 = args.FlightType7; FlightType8 = args.FlightType8;
+        }
+
+        /// <summary>The flight and its passengers (one for each slot with a name) as the upload sends them.</summary>
+        private FlightandPassengers FillFlightData()
+        {
+            string[] names = { passenger1, passenger2, passenger3, passenger4, passenger5, passenger6, passenger7, passenger8 };
+            string[] employees = { responsibleEmployee1, responsibleEmployee2, responsibleEmployee3, responsibleEmployee4, responsibleEmployee5, responsibleEmployee6, responsibleEmployee7, responsibleEmployee8 };
+            bool[] officers = { namedExecutiveOfficer1, namedExecutiveOfficer2, namedExecutiveOfficer3, namedExecutiveOfficer4, namedExecutiveOfficer5, namedExecutiveOfficer6, namedExecutiveOfficer7, namedExecutiveOfficer8 };
+            bool[] controls = { controlPerson1, controlPerson2, controlPerson3, controlPerson4, controlPerson5, controlPerson6, controlPerson7, controlPerson8 };
+            bool[] specified = { specifiedIndividual1, specifiedIndividual2, specifiedIndividual3, specifiedIndividual4, specifiedIndividual5, specifiedIndividual6, specifiedIndividual7, specifiedIndividual8 };
+            bool[] owners = { fivePercentOwner1, fivePercentOwner2, fivePercentOwner3, fivePercentOwner4, fivePercentOwner5, fivePercentOwner6, fivePercentOwner7, fivePercentOwner8 };
+            bool[] under21 = { ageUnder21, ageUnder22, ageUnder23, ageUnder24, ageUnder25, ageUnder26, ageUnder27, ageUnder28 };
+            bool[] dependents = { employeeSpouseDependent1, employeeSpouseDependent2, employeeSpouseDependent3, employeeSpouseDependent4, employeeSpouseDependent5, employeeSpouseDependent6, employeeSpouseDependent7, employeeSpouseDependent8 };
+            string[] flightTypes = { flightType1, flightType2, flightType3, flightType4, flightType5, flightType6, flightType7, flightType8 };
+            bool[] commuting = { commuting1, commuting2, commuting3, commuting4, commuting5, commuting6, commuting7, commuting8 };
+            bool[] entertainment = { entertainment1, entertainment2, entertainment3, entertainment4, entertainment5, entertainment6, entertainment7, entertainment8 };
+
+            return new FlightandPassengers
+            {
+                Email = App.LocalStorage.Email,
+                Miles = miles,
+                FlightHours = flighthours,
+                BlockHours = blockthours,
+                DepartureAirport = departureAirport,
+                ArrivalAirport = arrivalAirport,
+                MaintenanceOrTraining = isMaintenanceToggled.ToString(),
+                Repo = repo,
+                FlightNotes = flightNotes,
+                Aircraft = aircraftName,
+                MaximumCertifiedTakeoffWeight = maximumCertifiedTakeoffWeight,
+                SeatingCapacity = seatingCapacity,
+                FlightDate = flightDate.ToString("yyyy-MM-dd"),
+                OwnershipStructure = ownershipStructure,
+                ExtraMiles = extramiles,
+                ExtraHours = extrahours,
+                IncrementalCosts = incrementalCosts,
+                passengers = Enumerable.Range(0, 8).Where(i => !string.IsNullOrEmpty(names[i])).Select(i => new Passenger
+                {
+                    Name = names[i],
+                    Date = flightDate.ToString("yyyy-MM-dd"),
+                    ResponsibleEmployee = employees[i],
+                    NamedExecutiveOfficer = officers[i].ToString(),
+                    ControlPerson = controls[i].ToString(),
+                    SpecifiedIndividual = specified[i].ToString(),
+                    FivePercentOwner = owners[i].ToString(),
+                    AgeUnder2 = under21[i].ToString(),
+                    EmployeeSpouseDependent = dependents[i].ToString(),
+                    BusinessFlight = (flightTypes[i] == "Business").ToString(),
+                    PersonalFlight = (flightTypes[i] != "Business").ToString(),
+                    Commuting = commuting[i].ToString(),
+                    Entertainment = entertainment[i].ToString()
+                }).ToList()
+            };
+        }
+
+        /// <summary>A client for the app API, carrying the signed-in user's token.</summary>
+        private async Task<HttpClient> GetHTTPClient()
+        {
+            var client = new HttpClient { BaseAddress = new Uri(Constants.APIBaseUrl) };
+            client.DefaultRequestHeaders.TryAddWithoutValidation("Authorization", await Methods.UserToken());
+            return client;
+        }
+
         /// <summary>
         /// Asks the service for the owner-operator repo and returns it as a string. The body is
         /// expected to be a JSON string literal; a bare unquoted body would make the deserializer
@@ -1252,9 +1336,11 @@ namespace ObleVel.ViewModels
                 // Added after all aircraft names, so the manual-input option is always the last
                 // entry in the picker.
                 aircraftType.Add("Flight Cost Manual Input");
-                // Subscribed on each load with this view model as the subscriber; passenger
-                // results also arrive through the per-slot event hooked up at submit time.
-                MessagingCenter.Subscribe<PassengersViewModel, Passengers>(this, "Passengers", (sender, args) =>
+                // Subscribed on each load with this view model as the subscriber (once: a second
+                // load replaces the first); passenger results also arrive through the per-slot
+                // event hooked up at submit time.
+                MessagingCenter.Unsubscribe<PassengersViewModel, Passenger>(this, "InsertPassengersEvent");
+                MessagingCenter.Subscribe<PassengersViewModel, Passenger>(this, "InsertPassengersEvent", (sender, args) =>
                 {
                     PassengersViewModel_Passengers(sender, args);
                 });
