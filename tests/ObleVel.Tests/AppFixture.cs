@@ -1,0 +1,62 @@
+using ObleVel.Host;
+using ObleVel.Server;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ObleVel.Tests;
+
+/// <summary>
+/// The app as the host starts it: the services stand-in on 127.0.0.1, the platform part, the real
+/// MauiProgram.CreateMauiApp() and its window; one for the whole test run.
+/// </summary>
+public sealed class AppFixture : IDisposable
+{
+    readonly StringWriter output = new();
+
+    public AppFixture()
+    {
+        string folder = Path.Combine(Path.GetTempPath(), "lormevia-tests-" + Guid.NewGuid().ToString("N"));
+        Server = StandInServer.StartAsync(Path.Combine(folder, "server")).GetAwaiter().GetResult();
+        Environment.SetEnvironmentVariable("LORMEVIA_SERVER", Server.Url);
+        Host = AppHost.Start(Path.Combine(folder, "device"), TextWriter.Synchronized(output));
+        Host.RequestsQuiet = Server.IsQuiet;
+        Screen = new Screen(Host);
+        Host.WaitQuiet();
+    }
+
+    public StandInServer Server { get; }
+    public AppHost Host { get; }
+    public Screen Screen { get; }
+
+    /// <summary>Types the commands as a user would and returns what the host printed meanwhile.</summary>
+    public string Type(params string[] commands)
+    {
+        lock (output) output.GetStringBuilder().Clear();
+        foreach (var command in commands)
+            Screen.Input(command);
+        lock (output) return output.ToString();
+    }
+
+    /// <summary>Runs code on the app's main thread.</summary>
+    public T Run<T>(Func<T> function) => Host.Loop.Invoke(function);
+
+    public void Run(Action action) => Host.Loop.Invoke(action);
+
+    public string Page => Screen.Describe();
+
+    /// <summary>Back to Home with no modal page open and no dialog waiting.</summary>
+    public void Home()
+    {
+        while (Host.HasPendingDialog)
+            Host.AnswerDialog("");
+        Host.Answers.Clear();
+        Type("go //MainPage");
+    }
+
+    public void Dispose() => Server.DisposeAsync().AsTask().GetAwaiter().GetResult();
+}
+
+[CollectionDefinition("app")]
+public sealed class AppCollection : ICollectionFixture<AppFixture>
+{
+}
