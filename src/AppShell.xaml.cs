@@ -11,6 +11,9 @@ public partial class AppShell : Shell
         Routing.RegisterRoute(nameof(Calculations), typeof(Calculations));
         Routing.RegisterRoute(nameof(ContactUs), typeof(ContactUs));
         Routing.RegisterRoute(nameof(Account), typeof(Account));
+        Routing.RegisterRoute("LogIn", typeof(LoginPage));
+        Routing.RegisterRoute(nameof(Views.SignUpPage), typeof(Views.SignUpPage));
+        Routing.RegisterRoute(nameof(Views.SettingsPage), typeof(Views.SettingsPage));
 
     }
 
@@ -19,8 +22,7 @@ public partial class AppShell : Shell
 
     /// <summary>Refreshes the menu for the signed-in user: the Log In entry names who is signed in.</summary>
     public void ReloadMenuItems() => MainThread.BeginInvokeOnMainThread(() =>
-    {
-        foreach (var item in Items.Where(i => i.Route == "LogIn"))
-            item.Title = string.IsNullOrEmpty(App.LocalStorage.Email) ? "Log In" : "Log In (" + App.LocalStorage.Email + ")";
-    });
+        LogInMenuItem.Text = string.IsNullOrEmpty(App.LocalStorage.Email) ? "Log In" : "Log In (" + App.LocalStorage.Email + ")");
+
+    async void OnLogInClicked(object sender, EventArgs e) => await GoToAsync("LogIn");
 }

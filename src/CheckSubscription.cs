@@ -30,7 +30,7 @@ public class CheckSubscription
             {
                 userEmail = Email;
             }
-            string uriString = "https://www.account-service.example/includes/api_check_subscription.php?username=" + userEmail + "&appname=ObleVel";
+            string uriString = Constants.AccountServiceUrl + "api_check_subscription.php?username=" + userEmail + "&appname=ObleVel";
             HttpResponseMessage? response;
 #if WINDOWS
             try
@@ -72,10 +72,7 @@ public class CheckSubscription
 
                 var subscriptions = await billing.GetPurchasesAsync(ItemType.Subscription);
                 var active = subscriptions.FirstOrDefault(a => a.ProductId == productId);
-                if (active != null)
-                {
-                    hadSubNow = true;
-                }
+                hadSubNow = active != null;
                 response = new HttpResponseMessage();
             }
             finally
@@ -185,7 +182,7 @@ public class CheckSubscription
         JObject subStatus = new JObject();
         using (HttpClient client = new HttpClient())
         {
-            string uriString = "https://www.account-service.example/includes/api_check_subscription.php?username=" + Email + "&appname=ObleVel";
+            string uriString = Constants.AccountServiceUrl + "api_check_subscription.php?username=" + Email + "&appname=ObleVel";
             HttpResponseMessage? response;
             try
             {
@@ -287,7 +284,7 @@ public class CheckSubscription
                     FormUrlEncodedContent content = new FormUrlEncodedContent(values);
 #endif
                     string uriString =
-                        "https://www.account-service.example/includes/api_account_webtracking_login.php?username=" + Email +
+                        Constants.AccountServiceUrl + "api_account_webtracking_login.php?username=" + Email +
                         "&password=" + password + "&appname=ObleVel";
                     HttpResponseMessage? response;
 #if WINDOWS
@@ -357,7 +354,7 @@ public class CheckSubscription
                     FormUrlEncodedContent content = new FormUrlEncodedContent(values);
 #endif
                     string uriString =
-                        "https://www.account-service.example/includes/api_account_webtracking_login.php?username=" + Email +
+                        Constants.AccountServiceUrl + "api_account_webtracking_login.php?username=" + Email +
                         "&password=" + password + "&appname=ObleVel";
                     HttpResponseMessage? response;
 #if WINDOWS

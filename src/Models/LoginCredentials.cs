@@ -1,13 +1,13 @@
 namespace ObleVel.Models
 {
     /// <summary>
-    /// Write-only, so the password cannot be read back through a property getter.
+    /// The credentials that Log In signs in with.
     /// </summary>
     public class LoginCredentials
     {
         string email;
-        public string Email { set => this.email = value; }
+        public string Email { get => this.email; set => this.email = value; }
         string password;
-        public string Password { set => this.password = value; }
+        public string Password { get => this.password; set => this.password = value; }
     }
 }

@@ -1,13 +1,13 @@
 namespace ObleVel.Models
 {
     /// <summary>
-    /// Both members are write-only strings; the success flag is text, not a bool.
+    /// The account service's answer to a password reset; the success flag is text, not a bool.
     /// </summary>
     public class PasswordReset
     {
         string successFail;
-        public string SuccessFail { set => successFail = value; }
+        public string SuccessFail { get => successFail; set => successFail = value; }
         string tempPassword;
-        public string TempPassword { set => tempPassword = value; }
+        public string TempPassword { get => tempPassword; set => tempPassword = value; }
     }
 }

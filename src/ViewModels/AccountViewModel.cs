@@ -49,6 +49,7 @@ public class AccountViewModel : BaseViewModel
 
     public string FirstName
     {
+        get => firstName;
         set
         {
             firstName = value;
@@ -58,6 +59,7 @@ public class AccountViewModel : BaseViewModel
 
     public string LastName
     {
+        get => lastName;
         set
         {
             lastName = value;
@@ -76,6 +78,7 @@ public class AccountViewModel : BaseViewModel
 
     public string Email
     {
+        get => email;
         set
         {
             email = value;
@@ -92,9 +95,14 @@ public class AccountViewModel : BaseViewModel
         }
     }
 
+    /// <summary>Active or Inactive, as the stored subscription state says.</summary>
+    public string SubscriptionStatus => App.LocalStorage.SubStatus == "Allow" ? "Active" : "Inactive";
+
     //Command: Load Name
     void OnSetName()
     {
+        Email = App.LocalStorage.Email;
+        OnPropertyChanged(nameof(SubscriptionStatus));
         if (App.LocalStorage.FirstName != null)
         {
             FirstName = App.LocalStorage.FirstName;
@@ -176,6 +184,7 @@ public class AccountViewModel : BaseViewModel
             }
         }
 
+        OnPropertyChanged(nameof(SubscriptionStatus));
         Application.Current.MainPage.DisplayAlert("Subscription", "Subscription Status: " + SubscriptionStatus + "", "OK", "Cancel");
     }
 
@@ -187,7 +196,7 @@ public class AccountViewModel : BaseViewModel
 		try
 		{
 			using HttpClient client = new HttpClient();
-			string uriString = "https://www.account-service.example/includes/api_account_webtracking_login.php?username=" + App.LocalStorage.Email + "&password=" + App.LocalStorage.Password + "&appname=ObleVel";
+			string uriString = Constants.AccountServiceUrl + "api_account_webtracking_login.php?username=" + App.LocalStorage.Email + "&password=" + App.LocalStorage.Password + "&appname=ObleVel";
 			HttpResponseMessage? response = await client.GetAsync(uriString);
 			string responseValue;
 			if (response.StatusCode == System.Net.HttpStatusCode.OK)
@@ -248,7 +257,7 @@ public class AccountViewModel : BaseViewModel
 
                 FormUrlEncodedContent content = new FormUrlEncodedContent(values);
 
-                string uriString = "https://www.account-service.example/includes/api_account_webtracking_login.php?username=" +
+                string uriString = Constants.AccountServiceUrl + "api_account_webtracking_login.php?username=" +
                                    App.LocalStorage.Email + "&password=" +
                                    App.LocalStorage.Password + "&appname=ObleVel";
                 HttpResponseMessage? response = await client.PostAsync(uriString, content);
@@ -396,7 +405,7 @@ public class AccountViewModel : BaseViewModel
 
 					h.Add(userName, "username");
 
-					string uriString = "https://account-service.example/includes/api_check_subscription.php?username=" + App.LocalStorage.Email + "&appname=ObleVel";
+					string uriString = Constants.AccountServiceRootUrl + "api_check_subscription.php?username=" + App.LocalStorage.Email + "&appname=ObleVel";
 
 					HttpResponseMessage? response = await client.GetAsync(uriString);
 					if (response.StatusCode == System.Net.HttpStatusCode.OK)
@@ -501,7 +510,7 @@ public class AccountViewModel : BaseViewModel
 							h.Add(userName, "username");
 							h.Add(userPassword, "password");
 
-							string uriString = "https://account-service.example/includes/delete-account.php?username=" + App.LocalStorage.Email + "&password=" + App.LocalStorage.Password;
+							string uriString = Constants.AccountServiceRootUrl + "delete-account.php?username=" + App.LocalStorage.Email + "&password=" + App.LocalStorage.Password;
 
 							HttpResponseMessage? response = await client.GetAsync(uriString);
 
@@ -526,7 +535,7 @@ public class AccountViewModel : BaseViewModel
 
                                 FormUrlEncodedContent content = new FormUrlEncodedContent(values);
 
-                                string uriString = "https://account-service.example/includes/delete-account.php?username=" +
+                                string uriString = Constants.AccountServiceRootUrl + "delete-account.php?username=" +
                                                    App.LocalStorage.Email + "&password=" + App.LocalStorage.Password;
 
                                 HttpResponseMessage? response = await client.PostAsync(uriString, content);

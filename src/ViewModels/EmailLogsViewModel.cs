@@ -50,7 +50,7 @@ public partial class EmailLogsViewModel : ObservableObject
                 httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
 
                 // send POST request
-                using (var response = await httpClient.PostAsync("https://flight-log-api.example/EmailFlights", content))
+                using (var response = await httpClient.PostAsync(Constants.FlightLogApiUrl + "EmailFlights", content))
                 {
                     // The body is read before checking the status so the service's own text is
                     // shown on success and on failure alike.
@@ -81,7 +81,7 @@ public partial class EmailLogsViewModel : ObservableObject
                 httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
 
                 // send POST request
-                using (var response = await httpClient.PostAsync("https://flight-log-api.example/EmailLogs", content))
+                using (var response = await httpClient.PostAsync(Constants.FlightLogApiUrl + "EmailLogs", content))
                 {
                     string apiResponse = await response.Content.ReadAsStringAsync();
                     if (response.IsSuccessStatusCode)

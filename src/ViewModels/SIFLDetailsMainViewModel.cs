@@ -52,7 +52,7 @@ namespace ObleVel.ViewModels
 
             //JSON Response for the SIFLResults
             using HttpClient client = new();
-            var responseData = await client.GetAsync($"https://backend.example/getSIFLDetails");
+            var responseData = await client.GetAsync(Constants.BackendUrl + "getSIFLDetails");
 
             SIFLResultsList = new ObservableCollection<SIFLDetails>();
 

@@ -52,7 +52,7 @@ namespace ObleVel.ViewModels
 
             //JSON Response for the PassengersResults
             using HttpClient client = new();
-            var responseData = await client.GetAsync($"https://backend.example/getPassengersDetails");
+            var responseData = await client.GetAsync(Constants.BackendUrl + "getPassengersDetails");
 
             // The setter replaces the list, so each run starts from an empty collection before the
             // single result is added.

@@ -26,9 +26,9 @@ namespace ObleVel.ViewModels
         private Command _tapCommand;
 
         //This is where the SignUp Save Operation happens
-        public Command SignUpCommand { set => _signUpCommand = value; }
-        public Command LoginCommand { set => _loginCommand = value; }
-        public Command TapCommand { set => _tapCommand = value; }
+        public Command SignUpCommand { get => _signUpCommand; set => _signUpCommand = value; }
+        public Command LoginCommand { get => _loginCommand; set => _loginCommand = value; }
+        public Command TapCommand { get => _tapCommand; set => _tapCommand = value; }
 
         /// <summary>
         /// Every field setter below writes into this instance, so it must exist before binding
@@ -98,6 +98,7 @@ namespace ObleVel.ViewModels
             set
             {
                 isTermsToggled = value;
+                user.TermsAccepted = value;
             }
         }
 
@@ -117,8 +118,6 @@ namespace ObleVel.ViewModels
 
             //CommandBinding for the SignUp and Login buttons
             LoginCommand = new Command(GotoLogin);
-            // The public command properties only have setters, so these assignments are the only
-            // way the private command fields get filled.
             SignUpCommand = new Command(SignUpClicked);
 
         }
@@ -138,6 +137,12 @@ namespace ObleVel.ViewModels
         async void SignUpClicked(object obj)
         {
 
+            // A missing or invalid field is marked and nothing is sent.
+            if (!await ValidationMethod())
+            {
+                return;
+            }
+
             try
             {
 
@@ -151,7 +156,8 @@ namespace ObleVel.ViewModels
                     FCMID = this.user.FCMID,
                     LastName = this.user.LastName,
                     FirstName = this.user.FirstName,
-                    Password = this.user.Password
+                    Password = this.user.Password,
+                    TermsAccepted = this.user.TermsAccepted
 
                 };
 
@@ -161,7 +167,7 @@ namespace ObleVel.ViewModels
                 AM.RedirectLogin = "LogIn";
                 AM.SignUpSuccessForLogin = "True";
 
-                var response = await client.PostAsJsonAsync("https://backend.example/register", user);
+                var response = await client.PostAsJsonAsync(Constants.BackendUrl + "register", user);
                 
 
                 // Only a success status code counts as a successful sign-up; any other status
@@ -234,8 +240,7 @@ namespace ObleVel.ViewModels
         }
 
         /// <summary>
-        /// Writes the same user.Password as Password, so whichever of the two setters is called
-        /// last decides the password that gets sent.
+        /// The password typed again, which must match Password.
         /// </summary>
         public string Password1
         {
@@ -243,9 +248,9 @@ namespace ObleVel.ViewModels
             {
                 // The null-conditional check only guards the comparison; if user were null, the
                 // assignment on the next line would still throw.
-                if (user?.Password != value)
+                if (user?.Password1 != value)
                 {
-                    user.Password = value;
+                    user.Password1 = value;
                 }
             }
         }
@@ -296,9 +301,9 @@ namespace ObleVel.ViewModels
   
         /// <summary>
         /// Sets the validity flags from the User prompt arrays and goes back to the sign-up page if
-        /// any check failed.
+        /// any check failed; true when every check passed.
         /// </summary>
-        async void ValidationMethod()
+        async Task<bool> ValidationMethod()
         {
 
             string[] misMatchPassword = user.PasswordPrompt();
@@ -394,6 +399,8 @@ namespace ObleVel.ViewModels
             {
                 await Shell.Current.GoToAsync("SignUpPage");
             }
+
+            return !promptChecker.Contains(false);
 
 
 

@@ -69,12 +69,19 @@ public sealed class Screen(AppHost host)
         }
     }
 
-    /// <summary>Prints the page when it differs from the last print.</summary>
+    /// <summary>
+    /// Prints what changed since the last print: the whole page when another page is shown, else
+    /// its title and the lines that changed.
+    /// </summary>
     public void PrintIfChanged()
     {
         string text = Describe();
-        if (text != lastPrinted)
+        var lines = text.Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
+        var last = lastPrinted?.Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
+        if (last == null || last[0] != lines[0])
             host.Output.Write(text);
+        else if (text != lastPrinted)
+            host.Output.WriteLine(string.Join(Environment.NewLine, lines.Where((line, i) => i == 0 || i >= last.Length || last[i] != line)));
         lastPrinted = text;
     }
 

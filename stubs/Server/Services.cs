@@ -1,25 +1,88 @@
-// Part of the services stand-in: the routes of each service.
+// Part of the services stand-in: the backend's, the account service's and the flight-log API's
+// routes.
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Routing;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace ObleVel.Server;
 
+/// <summary>A registered user, as the backend stores it.</summary>
+public class UserRecord
+{
+    public string Email { get; set; }
+    public string Password { get; set; }
+    public string FirstName { get; set; }
+    public string LastName { get; set; }
+    public string FCMID { get; set; }
+    public string Token { get; set; }
+    public Dictionary<string, string> Settings { get; set; } = new();
+}
+
 public sealed partial class StandInServer
 {
+    /// <summary>The user who last signed in; the backend's reads, which carry no user, answer for this one.</summary>
+    string lastSignedIn;
+
+    public UserRecord FindUser(Func<UserRecord, bool> match) => Store.Read<UserRecord>("users").FirstOrDefault(match);
+
     void MapBackend(RouteGroupBuilder backend)
     {
+        backend.MapPost("/register", async (HttpRequest request) =>
+        {
+            var user = JsonConvert.DeserializeObject<UserRecord>(await ReadBody(request));
+            if (new[] { user?.Email, user?.Password, user?.FirstName, user?.LastName }.Any(string.IsNullOrWhiteSpace))
+                return Results.BadRequest("Missing field");
+            return Store.Change<UserRecord, IResult>("users", users =>
+            {
+                if (users.Any(u => string.Equals(u.Email, user.Email, StringComparison.OrdinalIgnoreCase)))
+                    return Results.Conflict("Email already registered");
+                user.Token = Guid.NewGuid().ToString("N");
+                users.Add(user);
+                return Results.Ok("Registered");
+            });
+        });
     }
 
     void MapAccountService(RouteGroupBuilder account)
     {
+        // Sign-in: a plain stand-in that signs in the users the backend registered.
+        account.MapPost("/api_account_webtracking_login.php", async (HttpRequest request) =>
+        {
+            var form = request.HasFormContentType ? await request.ReadFormAsync() : null;
+            string email = form?["id"].FirstOrDefault() ?? request.Query["username"];
+            string password = form?["password"].FirstOrDefault() ?? request.Query["password"];
+            var user = FindUser(u => string.Equals(u.Email, email, StringComparison.OrdinalIgnoreCase) && u.Password == password);
+            if (user == null)
+                return Results.Json(new { Login = "NOTLOGGEDIN", Error = "Wrong email or password" }, statusCode: 401);
+            lastSignedIn = user.Email;
+            return Results.Json(new { Login = "SUCCESS", user.Email, user.FirstName, user.LastName, SubStatus = "Prevent", SubStart = "", Plan = "", user.Token });
+        });
+        account.MapPost("/api_password_reset.php", (HttpRequest request) =>
+        {
+            string email = request.Query["username"];
+            string password = Guid.NewGuid().ToString("N")[..10];
+            bool known = Store.Change<UserRecord, bool>("users", users =>
+            {
+                var user = users.FirstOrDefault(u => string.Equals(u.Email, email, StringComparison.OrdinalIgnoreCase));
+                if (user != null)
+                    user.Password = password;
+                return user != null;
+            });
+            return Results.Json(known ? new { SuccessFail = "Success", TempPassword = password } : new { SuccessFail = "Fail", TempPassword = "" });
+        });
+        account.MapPost("/delete-account.php", async (HttpRequest request) =>
+        {
+            var form = request.HasFormContentType ? await request.ReadFormAsync() : null;
+            string email = form?["username"].FirstOrDefault() ?? request.Query["username"];
+            string password = form?["password"].FirstOrDefault() ?? request.Query["password"];
+            int removed = Store.Change<UserRecord, int>("users", users => users.RemoveAll(u => u.Email == email && u.Password == password));
+            return Results.Text(removed > 0 ? "DeletedSuccessfully" : "Error");
+        });
     }
 
     void MapFlightLogApi(RouteGroupBuilder api)
-    {
-    }
-
-    void MapAppApi(RouteGroupBuilder api)
     {
     }
 }

@@ -1,0 +1,12 @@
+using ObleVel.ViewModels;
+
+namespace ObleVel.Views;
+
+public partial class SignUpPage : ContentPage
+{
+	public SignUpPage()
+	{
+		InitializeComponent();
+		BindingContext = new SignUpViewModel();
+	}
+}
