@@ -74,7 +74,7 @@ public sealed class AppHost
         var context = new MauiContext(new HostServices(extra.BuildServiceProvider(), mauiApp.Services));
 
         var app = (Application)mauiApp.Services.GetRequiredService<IApplication>();
-        app.Handler = new BareHandler(context, command => { if (command == "Quit") QuitRequested = true; });
+        app.Handler = new BareHandler(context, command => { if (command is "Quit" or "Terminate") QuitRequested = true; });
         Window = (Window)((IApplication)app).CreateWindow(new ActivationState(context));
         Window.Handler = new BareHandler(context, null);
         var alertManager = typeof(Window).GetProperty("AlertManager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Window);

@@ -22,3 +22,5 @@ while (!host.QuitRequested && (line = Console.ReadLine()) != null)
         break;
     screen.Input(line);
 }
+if (host.QuitRequested)
+    Console.WriteLine("[host] the app quit");

@@ -19,6 +19,8 @@ public sealed partial class StandInServer : IAsyncDisposable
     DateTime lastActivity = DateTime.UtcNow;
 
     public string Url { get; private set; }
+    /// <summary>Every request received, as "METHOD /path".</summary>
+    public System.Collections.Concurrent.ConcurrentQueue<string> Requests { get; } = new();
     public Store Store { get; }
 
     StandInServer(string dataFolder)
@@ -31,6 +33,7 @@ public sealed partial class StandInServer : IAsyncDisposable
         app.Use(async (context, next) =>
         {
             Interlocked.Increment(ref inFlight);
+            Requests.Enqueue(context.Request.Method + " " + context.Request.Path);
             try { await next(); }
             finally { lastActivity = DateTime.UtcNow; Interlocked.Decrement(ref inFlight); }
         });

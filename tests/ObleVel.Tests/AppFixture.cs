@@ -47,10 +47,35 @@ public sealed class AppFixture : IDisposable
     /// <summary>Back to Home with no modal page open and no dialog waiting.</summary>
     public void Home()
     {
-        while (Host.HasPendingDialog)
-            Host.AnswerDialog("");
+        DismissDialogs();
         Host.Answers.Clear();
         Type("go //MainPage");
+    }
+
+    /// <summary>Answers every waiting dialog with its first button.</summary>
+    public void DismissDialogs()
+    {
+        while (Host.HasPendingDialog)
+            Type("");
+    }
+
+    /// <summary>Signs up a new user and logs in with it through the screens; returns its email.</summary>
+    public string NewUser(string password = "secret123")
+    {
+        string email = "user" + Guid.NewGuid().ToString("N")[..8] + "@example.com";
+        Home();
+        Type("go LogIn", "tap Sign Up", "type FirstName Ann", "type LastName Pilot", "type Email " + email,
+            "type Password " + password, "type Password1 " + password, "toggle IsTermsToggled", "tap Sign Up", "tap Log In");
+        Home();
+        return email;
+    }
+
+    /// <summary>The requests that the services received while the action ran.</summary>
+    public List<string> RequestsDuring(Action action)
+    {
+        int before = Server.Requests.Count;
+        action();
+        return Server.Requests.Skip(before).ToList();
     }
 
     public void Dispose() => Server.DisposeAsync().AsTask().GetAwaiter().GetResult();

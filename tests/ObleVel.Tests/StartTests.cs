@@ -22,7 +22,9 @@ public class StartTests(AppFixture app)
     {
         app.Home();
 
-        Assert.StartsWith(screen, app.Type("tap " + button));
+        app.Type("tap " + button);
+        app.DismissDialogs();
+        Assert.StartsWith(screen, app.Page);
         Assert.StartsWith("== LormeVia ==", app.Type("back"));
     }
 
