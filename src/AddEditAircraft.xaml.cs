@@ -10,5 +10,6 @@ public partial class AddEditAircraft : ContentPage
 	{
 		// This builds the pickers and entries declared in AddEditAircraft.xaml.
 		InitializeComponent();
+		BindingContext = new ViewModels.AddEditAircraftViewModel();
 	}
 }

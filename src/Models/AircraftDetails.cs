@@ -2,8 +2,7 @@ namespace ObleVel.Models
 {
     /// <summary>
     /// Holds an aircraft's type, weight, seating, owner email, and ownership structure as plain
-    /// strings; with only setters, the values can be written but never read back through the
-    /// properties.
+    /// strings.
     /// </summary>
     public class AircraftDetails
     {
@@ -23,6 +22,7 @@ namespace ObleVel.Models
 
         public string AircraftType
         {
+            get => aircraftType;
             set
             {
                 aircraftType = value;
@@ -34,6 +34,7 @@ namespace ObleVel.Models
 
         public string MaxAircraftTakeoffWeight
         {
+            get => maxAircraftTakeoffWeight;
             set
             {
                 maxAircraftTakeoffWeight = value;
@@ -42,6 +43,7 @@ namespace ObleVel.Models
 
         public string SeatingCapacity
         {
+            get => seatingCapacity;
             set
             {
                 seatingCapacity = value;
@@ -50,6 +52,7 @@ namespace ObleVel.Models
 
         public string Email
         {
+            get => email;
             set
             {
                 email = value;
@@ -58,6 +61,7 @@ namespace ObleVel.Models
 
         public string OwnershipStructure
         {
+            get => ownershipStructure;
             set
             {
                 ownershipStructure = value;

@@ -1,4 +1,6 @@
 using System.Collections.ObjectModel;
+using System.Text;
+using Newtonsoft.Json;
 using ObleVel.Models;
 
 namespace ObleVel.ViewModels
@@ -24,7 +26,14 @@ namespace ObleVel.ViewModels
 
         // Generates the list of aircraft types through API call on load
         public AddEditAircraftViewModel()
-            => UpdateAircraftAsync();
+        {
+            UploadAircraftCommand = new Command(async () => await SendAircraftAsync("AddAircraft"));
+            EditAircraftCommand = new Command(async () => await SendAircraftAsync("UpdateAircraft"));
+            DeleteAircraftCommand = new Command(async () => await SendAircraftAsync("DeleteAircraft"));
+            UpdateAircraft = new Command(async () => await LoadAircraftListAsync());
+            UpdateAircraftAsync();
+            UpdateAircraft.Execute(null);
+        }
 
         // All setters that the XAML interface binds into
         public List<AircraftDetails> AircraftList
@@ -112,5 +121,44 @@ namespace ObleVel.ViewModels
         // Call API to generate list of aircraft types
         async void UpdateAircraftAsync()
             => AircraftType = await new AircraftService().GetAircraftType();
+
+        /// <summary>
+        /// Adds, changes or removes the user's aircraft of the type picked, with the seating and
+        /// weight entered; the API's refusal is shown. The list is refreshed after.
+        /// </summary>
+        async Task SendAircraftAsync(string method)
+        {
+            var aircraft = new AircraftDetails
+            {
+                AircraftType = aircraftName,
+                SeatingCapacity = seatingCapacity,
+                MaxAircraftTakeoffWeight = aircraftWeight,
+                Email = App.LocalStorage.Email,
+                OwnershipStructure = ownershipStructure
+            };
+            using HttpClient client = new HttpClient();
+            using StringContent content = new(JsonConvert.SerializeObject(new
+            {
+                code = Constants.APIKey,
+                usertoken = await Methods.UserToken(),
+                aircraft = JsonConvert.SerializeObject(aircraft),
+                method
+            }), Encoding.UTF8, Constants.TextJson);
+            var response = await client.PostAsync(Constants.APIBaseUrl + "api/aircraftaccesscsv?", content);
+            if (!response.IsSuccessStatusCode)
+                await Shell.Current.DisplayAlert("Your Aircraft", await response.Content.ReadAsStringAsync(), "OK");
+            await LoadAircraftListAsync();
+        }
+
+        // The user's saved aircraft, as the flight screen reads them too
+        async Task LoadAircraftListAsync()
+        {
+            using HttpClient client = new HttpClient();
+            client.DefaultRequestHeaders.TryAddWithoutValidation("Authorization", await Methods.UserToken());
+            var response = await client.GetAsync(Constants.APIBaseUrl + "flightentry.example/entryRouter/aircraftlistentry/");
+            AircraftList = response.IsSuccessStatusCode
+                ? JsonConvert.DeserializeObject<List<AircraftDetails>>(await response.Content.ReadAsStringAsync())
+                : new List<AircraftDetails>();
+        }
     }    
 }

@@ -9,6 +9,17 @@ using Newtonsoft.Json.Linq;
 
 namespace ObleVel.Server;
 
+/// <summary>A user's aircraft, as the app sends it (AircraftDetails) and the store keeps it.</summary>
+public class AircraftRecord
+{
+    public string Owner { get; set; }
+    public string AircraftType { get; set; }
+    public string MaxAircraftTakeoffWeight { get; set; }
+    public string SeatingCapacity { get; set; }
+    public string Email { get; set; }
+    public string OwnershipStructure { get; set; }
+}
+
 public sealed partial class StandInServer
 {
     /// <summary>The query of a "random|address" body, as the app's list requests send it.</summary>
@@ -27,8 +38,38 @@ public sealed partial class StandInServer
             return 0;
         });
 
+    UserRecord UserOfRequest(HttpRequest request) => UserOfToken(request.Headers.Authorization.FirstOrDefault());
+
+    /// <summary>Adds, changes (seats and weight) or removes the user's aircraft of the given type.</summary>
+    IResult ChangeAircraft(UserRecord user, string method, AircraftRecord aircraft)
+    {
+        if (string.IsNullOrWhiteSpace(aircraft.AircraftType))
+            return Refuse("Pick an aircraft type.");
+        if (method != "DeleteAircraft" && (!int.TryParse(aircraft.SeatingCapacity, out int seats) || seats < 1 || !double.TryParse(aircraft.MaxAircraftTakeoffWeight, out double weight) || weight <= 0))
+            return Refuse("Enter the seating capacity and the weight as positive numbers.");
+        aircraft.Owner = user.Email;
+        return Store.Change<AircraftRecord, IResult>("aircraft", all =>
+        {
+            var existing = all.FirstOrDefault(a => a.Owner == user.Email && a.AircraftType == aircraft.AircraftType);
+            if (method == "AddAircraft")
+                all.Add(aircraft);
+            else if (existing == null)
+                return Refuse("You have no " + aircraft.AircraftType + " in your list.", 404);
+            else if (method == "DeleteAircraft")
+                all.Remove(existing);
+            else
+                (existing.SeatingCapacity, existing.MaxAircraftTakeoffWeight) = (aircraft.SeatingCapacity, aircraft.MaxAircraftTakeoffWeight);
+            return Results.Ok();
+        });
+    }
+
     void MapAppApi(RouteGroupBuilder api)
     {
+        api.MapGet("/api/aircrafttypes", () => Results.Text(JObject.Parse(Store.DataFile("aircraft-types.json"))["types"].ToString(), "application/json"));
+        api.MapGet("/flightentry.example/entryRouter/aircraftlistentry/", (HttpRequest request) =>
+            UserOfRequest(request) is UserRecord user
+                ? Results.Json(Store.Read<AircraftRecord>("aircraft").Where(a => a.Owner == user.Email))
+                : Results.Unauthorized());
         api.MapPost("/api/appmetajson", async (HttpRequest request) =>
         {
             var query = LinkQuery(await ReadBody(request));
@@ -45,8 +86,13 @@ public sealed partial class StandInServer
             var user = UserOfToken((string)body["usertoken"]);
             if (user == null)
                 return Results.Unauthorized();
-            if ((string)body["method"] != "UpdateSettingsAppSpecific")
-                return Results.BadRequest("Unknown method");
+            switch ((string)body["method"])
+            {
+                case "AddAircraft" or "UpdateAircraft" or "DeleteAircraft":
+                    return ChangeAircraft(user, (string)body["method"], JsonConvert.DeserializeObject<AircraftRecord>((string)body["aircraft"]));
+                case not "UpdateSettingsAppSpecific":
+                    return Refuse("Unknown method");
+            }
             var settings = JObject.Parse((string)body["settings"]);
             ChangeSettings(user.Email, s =>
             {

@@ -33,11 +33,11 @@ public sealed partial class StandInServer
         {
             var user = JsonConvert.DeserializeObject<UserRecord>(await ReadBody(request));
             if (new[] { user?.Email, user?.Password, user?.FirstName, user?.LastName }.Any(string.IsNullOrWhiteSpace))
-                return Results.BadRequest("Missing field");
+                return Refuse("Missing field");
             return Store.Change<UserRecord, IResult>("users", users =>
             {
                 if (users.Any(u => string.Equals(u.Email, user.Email, StringComparison.OrdinalIgnoreCase)))
-                    return Results.Conflict("Email already registered");
+                    return Refuse("Email already registered", 409);
                 user.Token = Guid.NewGuid().ToString("N");
                 users.Add(user);
                 return Results.Ok("Registered");

@@ -57,6 +57,9 @@ public sealed partial class StandInServer : IAsyncDisposable
 
     public async ValueTask DisposeAsync() => await app.DisposeAsync();
 
+    /// <summary>A refusal with its reason as plain text, which the app shows as it comes.</summary>
+    static IResult Refuse(string reason, int status = 400) => Results.Text(reason, statusCode: status);
+
     static async Task<string> ReadBody(HttpRequest request)
     {
         using var reader = new StreamReader(request.Body);
