@@ -76,88 +76,103 @@ namespace ObleVel.ViewModels
 
         private string incrementalCosts;
         public string IncrementalCosts {
+            get => incrementalCosts;
             set { SetProperty(ref incrementalCosts, value); }
         }
 
         private string aircraftName;
         public string AircraftName
         {
+            get => aircraftName;
             set { SetProperty(ref aircraftName, value); }
         }
 
         private string maximumCertifiedTakeoffWeight;
         public string MaximumCertifiedTakeoffWeight
         {
+            get => maximumCertifiedTakeoffWeight;
             set { SetProperty(ref maximumCertifiedTakeoffWeight, value); }
         }
 
         private string seatingCapacity;
         public string SeatingCapacity
         {
+            get => seatingCapacity;
             set { SetProperty(ref seatingCapacity, value); }
         }
 
         private string extramiles;
         public string ExtraMiles
         {
+            get => extramiles;
             set { SetProperty(ref extramiles, value); }
         }
 
         private string extrahours;
         public string ExtraHours
         {
+            get => extrahours;
             set { SetProperty(ref extrahours, value); }
         }
 
         private string ownershipStructure;
         public string OwnershipStructure
         {
+            get => ownershipStructure;
             set { SetProperty(ref ownershipStructure, value); }
         }
 
         private string miles;
         public string Miles
         {
+            get => miles;
             set { SetProperty(ref miles, value); }
         }
 
         private string flighthours;
         public string Flighthours
         {
+            get => flighthours;
             set { SetProperty(ref flighthours, value); }
         }
 
         private string flightNotes;
         public string FlightNotes {
+            get => flightNotes;
             set { SetProperty(ref flightNotes, value); }
         }
 
         private string blockthours;
         public string Blockthours
         {
+            get => blockthours;
             set { SetProperty(ref blockthours, value); }
         }
 
         private string departureAirport;
         public string DepartureAirport
         {
+            get => departureAirport;
             set { SetProperty(ref departureAirport, value); }
         }
 
         private string arrivalAirport;
         public string ArrivalAirport
         {
+            get => arrivalAirport;
             set { SetProperty(ref arrivalAirport, value); }
         }
 
         private bool isMaintenanceToggled;
         public bool IsMaintenanceToggled {
+            get => isMaintenanceToggled;
             set { SetProperty(ref isMaintenanceToggled, value); }
         }
 
-        private DateTime flightDate;
+        private DateTime flightDate = DateTime.Today;
         public DateTime FlightDate
         {
+            get => flightDate;
             set { SetProperty(ref flightDate, value); }
         }
 
@@ -1299,7 +1314,7 @@ namespace ObleVel.ViewModels
                 var helper = new DatabaseHelper();
                 // Repo is set through the property so the bound field updates; the same value is
                 // later copied into every passenger slot on submit.
-                Repo = UserActiveAircraftAccessorFunctionInEndpoint().Result;
+                Repo = await UserActiveAircraftAccessorFunctionInEndpoint();
 
                 //continue calling microsoft, await response, deserialize, asynchronously resolve
                 var client = await GetHTTPClient();

@@ -6,6 +6,7 @@ namespace ObleVel.Views;
 public partial class EnterFlightDataPage : ContentPage
 {
 	readonly EnterFlightDataViewModel viewModel = new EnterFlightDataViewModel();
+	bool backFromPassengers;
 
 	public EnterFlightDataPage()
 	{
@@ -15,11 +16,18 @@ public partial class EnterFlightDataPage : ContentPage
 			(_, error) => MainThread.BeginInvokeOnMainThread(async () => await DisplayAlert("Flight Entry", error.Message, "OK")));
 	}
 
+	/// <summary>Loads the user's aircraft each time the page appears, but not on return from Passengers, which keeps what was entered.</summary>
 	protected override async void OnAppearing()
 	{
 		base.OnAppearing();
-		await viewModel.LoadDataAsync();
+		if (!backFromPassengers)
+			await viewModel.LoadDataAsync();
+		backFromPassengers = false;
 	}
 
-	async void OnPassengersClicked(object sender, EventArgs e) => await Navigation.PushModalAsync(new PassengersPage());
+	async void OnPassengersClicked(object sender, EventArgs e)
+	{
+		backFromPassengers = true;
+		await Navigation.PushModalAsync(new PassengersPage());
+	}
 }

@@ -9,7 +9,7 @@ public sealed class MainLoop : SynchronizationContext, IDispatcher, IDispatcherP
 {
     readonly BlockingCollection<Action> queue = new();
     readonly Thread thread;
-    int busy;
+    int busy, delayed;
     DateTime lastActivity = DateTime.UtcNow;
 
     public MainLoop()
@@ -21,7 +21,7 @@ public sealed class MainLoop : SynchronizationContext, IDispatcher, IDispatcherP
     public bool IsMainThread => Thread.CurrentThread == thread;
 
     /// <summary>True when nothing is queued or running and nothing ran for the given time.</summary>
-    public bool IsQuiet(TimeSpan time) => queue.Count == 0 && Volatile.Read(ref busy) == 0 && DateTime.UtcNow - lastActivity > time;
+    public bool IsQuiet(TimeSpan time) => queue.Count == 0 && Volatile.Read(ref busy) == 0 && Volatile.Read(ref delayed) == 0 && DateTime.UtcNow - lastActivity > time;
 
     void Run()
     {
@@ -76,7 +76,12 @@ public sealed class MainLoop : SynchronizationContext, IDispatcher, IDispatcherP
 
     public bool DispatchDelayed(TimeSpan delay, Action action)
     {
-        Task.Delay(delay).ContinueWith(_ => Enqueue(action));
+        Interlocked.Increment(ref delayed);
+        Task.Delay(delay).ContinueWith(_ =>
+        {
+            Enqueue(action);
+            Interlocked.Decrement(ref delayed);
+        });
         return true;
     }
 

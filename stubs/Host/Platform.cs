@@ -40,6 +40,7 @@ public sealed class AppHost
     {
         var host = current = new AppHost(dataFolder, output);
         Directory.CreateDirectory(dataFolder);
+        host.CountRequests();
         host.RegisterPlatform();
         host.Loop.Invoke(host.OpenWindow);
         return host;
@@ -77,8 +78,21 @@ public sealed class AppHost
         app.Handler = new BareHandler(context, command => { if (command is "Quit" or "Terminate") QuitRequested = true; });
         Window = (Window)((IApplication)app).CreateWindow(new ActivationState(context));
         Window.Handler = new BareHandler(context, null);
+        SubscribeAlerts();
+    }
+
+    /// <summary>Shows another page in the window (a test's fresh start), its dialogs reaching the host.</summary>
+    public void ShowPage(Page page) => Loop.Invoke(() =>
+    {
+        Window.Page = page;
+        SubscribeAlerts();
+    });
+
+    void SubscribeAlerts()
+    {
         var alertManager = typeof(Window).GetProperty("AlertManager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Window);
-        alertManager.GetType().GetMethod("Subscribe", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes).Invoke(alertManager, null);
+        foreach (var method in new[] { "Unsubscribe", "Subscribe" })
+            alertManager.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes).Invoke(alertManager, null);
         EnablePlatform(Window.Page);
     }
 
@@ -138,8 +152,30 @@ public sealed class AppHost
             Thread.Sleep(20);
     }
 
-    /// <summary>Set by the start to tell whether the services have been quiet for the given time.</summary>
-    public Func<TimeSpan, bool> RequestsQuiet { get; set; } = _ => true;
+    // The app's HTTP requests under way, counted from HttpClient's own metrics.
+    long activeRequests;
+    DateTime lastRequestChange = DateTime.UtcNow;
+    System.Diagnostics.Metrics.MeterListener requestListener;
+
+    void CountRequests()
+    {
+        requestListener = new System.Diagnostics.Metrics.MeterListener
+        {
+            InstrumentPublished = (instrument, listener) =>
+            {
+                if (instrument.Meter.Name == "System.Net.Http" && instrument.Name == "http.client.active_requests")
+                    listener.EnableMeasurementEvents(instrument);
+            }
+        };
+        requestListener.SetMeasurementEventCallback<long>((_, change, _, _) =>
+        {
+            Interlocked.Add(ref activeRequests, change);
+            lastRequestChange = DateTime.UtcNow;
+        });
+        requestListener.Start();
+    }
+
+    bool RequestsQuiet(TimeSpan time) => Interlocked.Read(ref activeRequests) == 0 && DateTime.UtcNow - lastRequestChange > time;
 
     sealed class HostServices(IServiceProvider host, IServiceProvider app) : IServiceProvider, IKeyedServiceProvider
     {

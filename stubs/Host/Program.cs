@@ -10,10 +10,8 @@ Environment.SetEnvironmentVariable("LORMEVIA_SERVER", server.Url);
 Console.WriteLine($"[host] services stand-in at {server.Url}; data in {dataFolder}");
 
 var host = AppHost.Start(Path.Combine(dataFolder, "device"), Console.Out);
-host.RequestsQuiet = server.IsQuiet;
 var screen = new Screen(host);
-host.WaitQuiet();
-screen.PrintIfChanged();
+screen.Input("show");
 
 string line;
 while (!host.QuitRequested && (line = Console.ReadLine()) != null)

@@ -17,11 +17,10 @@ public sealed class Screen(AppHost host)
     public Page CurrentPage => host.Loop.Invoke(() =>
     {
         var shell = host.Window.Page as Shell;
-        // Without a platform nothing asks the Shell's current content for its page: the host does.
-        if (shell?.CurrentItem?.CurrentItem?.CurrentItem is IShellContentController content)
-            content.GetOrCreateContent();
+        RealizeShellPage();
         var modal = (shell?.Navigation ?? host.Window.Navigation).ModalStack.LastOrDefault();
         var page = modal ?? shell?.CurrentPage ?? host.Window.Page;
+        AppHost.EnablePlatform(host.Window.Page);
         AppHost.EnablePlatform(page);
         return page;
     });
@@ -37,9 +36,23 @@ public sealed class Screen(AppHost host)
         else
             Execute(line);
         host.WaitQuiet();
+        if (RealizeShellPage())
+            host.WaitQuiet();
         if (!host.HasPendingDialog)
             PrintIfChanged();
     }
+
+    /// <summary>
+    /// Without a platform nothing asks the Shell's current content for its page: the host does, as
+    /// a screen would when it shows it. True when the page was created now.
+    /// </summary>
+    bool RealizeShellPage() => host.Loop.Invoke(() =>
+    {
+        if ((host.Window.Page as Shell)?.CurrentItem?.CurrentItem?.CurrentItem is not IShellContentController { Page: null } content)
+            return false;
+        content.GetOrCreateContent();
+        return true;
+    });
 
     /// <summary>Carries out one command.</summary>
     public void Execute(string line)

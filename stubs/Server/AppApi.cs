@@ -65,6 +65,7 @@ public sealed partial class StandInServer
 
     void MapAppApi(RouteGroupBuilder api)
     {
+        MapFlights(api);
         api.MapGet("/api/aircrafttypes", () => Results.Text(JObject.Parse(Store.DataFile("aircraft-types.json"))["types"].ToString(), "application/json"));
         api.MapGet("/flightentry.example/entryRouter/aircraftlistentry/", (HttpRequest request) =>
             UserOfRequest(request) is UserRecord user

@@ -15,10 +15,10 @@ namespace ObleVel.Server;
 public sealed partial class StandInServer : IAsyncDisposable
 {
     readonly WebApplication app;
-    int inFlight;
-    DateTime lastActivity = DateTime.UtcNow;
 
     public string Url { get; private set; }
+    /// <summary>While set, every connection is dropped, as when the services cannot be reached.</summary>
+    public bool Down { get; set; }
     /// <summary>Every request received, as "METHOD /path".</summary>
     public System.Collections.Concurrent.ConcurrentQueue<string> Requests { get; } = new();
     public Store Store { get; }
@@ -32,10 +32,11 @@ public sealed partial class StandInServer : IAsyncDisposable
         app = builder.Build();
         app.Use(async (context, next) =>
         {
-            Interlocked.Increment(ref inFlight);
             Requests.Enqueue(context.Request.Method + " " + context.Request.Path);
-            try { await next(); }
-            finally { lastActivity = DateTime.UtcNow; Interlocked.Decrement(ref inFlight); }
+            if (Down)
+                context.Abort();
+            else
+                await next();
         });
         MapBackend(app.MapGroup("/backend.example"));
         MapAccountService(app.MapGroup("/www.account-service.example/includes"));
@@ -51,9 +52,6 @@ public sealed partial class StandInServer : IAsyncDisposable
         server.Url = server.app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First() + "/";
         return server;
     }
-
-    /// <summary>True when no request is running and none ended within the given time.</summary>
-    public bool IsQuiet(TimeSpan time) => Volatile.Read(ref inFlight) == 0 && DateTime.UtcNow - lastActivity > time;
 
     public async ValueTask DisposeAsync() => await app.DisposeAsync();
 

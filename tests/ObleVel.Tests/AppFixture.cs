@@ -19,9 +19,8 @@ public sealed class AppFixture : IDisposable
         Server = StandInServer.StartAsync(Path.Combine(folder, "server")).GetAwaiter().GetResult();
         Environment.SetEnvironmentVariable("LORMEVIA_SERVER", Server.Url);
         Host = AppHost.Start(Path.Combine(folder, "device"), TextWriter.Synchronized(output));
-        Host.RequestsQuiet = Server.IsQuiet;
         Screen = new Screen(Host);
-        Host.WaitQuiet();
+        Screen.Input("show");
     }
 
     public StandInServer Server { get; }
@@ -49,7 +48,8 @@ public sealed class AppFixture : IDisposable
     {
         DismissDialogs();
         Host.Answers.Clear();
-        Type("go //MainPage");
+        Host.ShowPage(Run(() => new AppShell()));
+        Type("show");
     }
 
     /// <summary>Answers every waiting dialog with its first button.</summary>

@@ -1,0 +1,9 @@
+namespace ObleVel.Views;
+
+public partial class MaintenancePage : ContentPage
+{
+	public MaintenancePage()
+	{
+		InitializeComponent();
+	}
+}
