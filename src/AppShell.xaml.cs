@@ -14,6 +14,8 @@ public partial class AppShell : Shell
         Routing.RegisterRoute("LogIn", typeof(LoginPage));
         Routing.RegisterRoute(nameof(Views.SignUpPage), typeof(Views.SignUpPage));
         Routing.RegisterRoute(nameof(Views.SettingsPage), typeof(Views.SettingsPage));
+        Routing.RegisterRoute(nameof(Views.SIFLDetailsPage), typeof(Views.SIFLDetailsPage));
+        Routing.RegisterRoute(nameof(Views.SECIncrementalCostsPage), typeof(Views.SECIncrementalCostsPage));
 
     }
 

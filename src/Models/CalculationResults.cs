@@ -43,16 +43,13 @@ namespace ObleVel.Models
         private string businessUsePercentage_FBF_Hours_With_Maintenance;
         private string businessUsePercentage_OSM_Miles_With_Maintenance;
         private string businessUsePercentage_FBF_Miles_With_Maintenance;
-        /// <summary>
-        /// All properties only have setters, so once set the values cannot be read back through
-        /// this class's public members.
-        /// </summary>
         public CalculationResults()
         {
         }
 
         public string Aircraft
         {
+            get => aircraft;
             set
             {
                 aircraft = value;
@@ -61,6 +58,7 @@ namespace ObleVel.Models
 
         public string SuccessFail
         {
+            get => successFail;
             set
             {
                 successFail = value;
@@ -69,6 +67,7 @@ namespace ObleVel.Models
 
         public string BusinessHours_OSM
         {
+            get => businessHours_OSM;
             set
             {
                 businessHours_OSM = value;
@@ -77,6 +76,7 @@ namespace ObleVel.Models
 
         public string PersonalHours_OSM
         {
+            get => personalHours_OSM;
             set
             {
                 personalHours_OSM = value;
@@ -85,6 +85,7 @@ namespace ObleVel.Models
 
         public string MaintenanceHours
         {
+            get => maintenanceHours;
             set
             {
                 maintenanceHours = value;
@@ -93,6 +94,7 @@ namespace ObleVel.Models
 
         public string MaintenanceMiles
         {
+            get => maintenanceMiles;
             set
             {
                 maintenanceMiles = value;
@@ -101,6 +103,7 @@ namespace ObleVel.Models
 
         public string BusinessUsePercentage_OSM_Hours
         {
+            get => businessUsePercentage_OSM_Hours;
             set
             {
                 businessUsePercentage_OSM_Hours = value;
@@ -109,6 +112,7 @@ namespace ObleVel.Models
 
         public string BusinessHours_FBF
         {
+            get => businessHours_FBF;
             set
             {
                 businessHours_FBF = value;
@@ -117,6 +121,7 @@ namespace ObleVel.Models
 
         public string PersonalHours_FBF
         {
+            get => personalHours_FBF;
             set
             {
                 personalHours_FBF = value;
@@ -125,6 +130,7 @@ namespace ObleVel.Models
 
         public string BusinessUsePercentage_FBF_Hours
         {
+            get => businessUsePercentage_FBF_Hours;
             set
             {
                 businessUsePercentage_FBF_Hours = value;
@@ -133,6 +139,7 @@ namespace ObleVel.Models
 
         public string BusinessMiles_OSM
         {
+            get => businessMiles_OSM;
             set
             {
                 businessMiles_OSM = value;
@@ -141,6 +148,7 @@ namespace ObleVel.Models
 
         public string PersonalMiles_OSM
         {
+            get => personalMiles_OSM;
             set
             {
                 personalMiles_OSM = value;
@@ -149,6 +157,7 @@ namespace ObleVel.Models
 
         public string BusinessUsePercentage_OSM_Miles
         {
+            get => businessUsePercentage_OSM_Miles;
             set
             {
                 businessUsePercentage_OSM_Miles = value;
@@ -157,6 +166,7 @@ namespace ObleVel.Models
 
         public string BusinessMiles_FBF
         {
+            get => businessMiles_FBF;
             set
             {
                 businessMiles_FBF = value;
@@ -165,6 +175,7 @@ namespace ObleVel.Models
 
         public string PersonalMiles_FBF
         {
+            get => personalMiles_FBF;
             set
             {
                 personalMiles_FBF = value;
@@ -173,6 +184,7 @@ namespace ObleVel.Models
 
         public string BusinessUsePercentage_FBF_Miles
         {
+            get => businessUsePercentage_FBF_Miles;
             set
             {
                 businessUsePercentage_FBF_Miles = value;
@@ -181,6 +193,7 @@ namespace ObleVel.Models
 
         public string BusinessUsePercentage_OSM_Hours_With_Maintenance
         {
+            get => businessUsePercentage_OSM_Hours_With_Maintenance;
             set
             {
                 businessUsePercentage_OSM_Hours_With_Maintenance = value;
@@ -189,6 +202,7 @@ namespace ObleVel.Models
 
         public string BusinessUsePercentage_FBF_Hours_With_Maintenance
         {
+            get => businessUsePercentage_FBF_Hours_With_Maintenance;
             set
             {
                 businessUsePercentage_FBF_Hours_With_Maintenance = value;
@@ -197,6 +211,7 @@ namespace ObleVel.Models
 
         public string BusinessUsePercentage_OSM_Miles_With_Maintenance
         {
+            get => businessUsePercentage_OSM_Miles_With_Maintenance;
             set
             {
                 businessUsePercentage_OSM_Miles_With_Maintenance = value;
@@ -205,6 +220,7 @@ namespace ObleVel.Models
 
         public string BusinessUsePercentage_FBF_Miles_With_Maintenance
         {
+            get => businessUsePercentage_FBF_Miles_With_Maintenance;
             set
             {
                 businessUsePercentage_FBF_Miles_With_Maintenance = value;

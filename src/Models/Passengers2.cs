@@ -9,39 +9,39 @@ namespace ObleVel.Models
     public class Passengers2
     {
         string flightId;
-        public string FlightId { set =>flightId = value; }
+        public string FlightId { get => flightId; set => flightId = value; }
         /// <summary>
         /// Defaults to DateTime.MinValue when never set.
         /// </summary>
         DateTime date;
-        public DateTime Date { set => date = value; }
+        public DateTime Date { get => date; set => date = value; }
         /// <summary>
         /// A single passenger's value goes in the property named Passenger, which shares its name
         /// with the Passenger class.
         /// </summary>
         string passenger;
-        public string Passenger { set => passenger = value; }
+        public string Passenger { get => passenger; set => passenger = value; }
         string businessFlight;
-        public string BusinessFlight { set => businessFlight = value; }
+        public string BusinessFlight { get => businessFlight; set => businessFlight = value; }
         string personalFlight;
-        public string PersonalFlight { set => personalFlight = value; }
+        public string PersonalFlight { get => personalFlight; set => personalFlight = value; }
         string employeeSpouseDependent;
-        public string EmployeeSpouseDependent { set => employeeSpouseDependent = value; }
+        public string EmployeeSpouseDependent { get => employeeSpouseDependent; set => employeeSpouseDependent = value; }
         string ageUnder2;
-        public string AgeUnder2 { set => ageUnder2 = value; }
+        public string AgeUnder2 { get => ageUnder2; set => ageUnder2 = value; }
         string controlPerson;
-        public string ControlPerson { set => controlPerson = value; }
+        public string ControlPerson { get => controlPerson; set => controlPerson = value; }
         string specifiedIndividual;
-        public string SpecifiedIndividual { set => specifiedIndividual = value; }
+        public string SpecifiedIndividual { get => specifiedIndividual; set => specifiedIndividual = value; }
         string fivePercentOwner;
-        public string FivePercentOwner { set => fivePercentOwner = value; }
+        public string FivePercentOwner { get => fivePercentOwner; set => fivePercentOwner = value; }
         string entertainment;
-        public string Entertainment { set => entertainment = value; }
+        public string Entertainment { get => entertainment; set => entertainment = value; }
         string commuting;
-        public string Commuting { set => commuting = value; }
+        public string Commuting { get => commuting; set => commuting = value; }
         string responsibleEmployee;
-        public string ResponsibleEmployee { set => responsibleEmployee = value; }
+        public string ResponsibleEmployee { get => responsibleEmployee; set => responsibleEmployee = value; }
         string aircraft;
-        public string Aircraft { set => aircraft = value; }
+        public string Aircraft { get => aircraft; set => aircraft = value; }
     }
 }

@@ -7,23 +7,23 @@ namespace ObleVel.Models
     public class SECIncrementalCosts
     {
         string email;
-        public string Email { set => email = value; }
+        public string Email { get => email; set => email = value; }
         string date;
-        public string Date { set => date = value; }
+        public string Date { get => date; set => date = value; }
         string aircraft;
-        public string Aircraft { set => aircraft = value; }
+        public string Aircraft { get => aircraft; set => aircraft = value; }
         string departureAirport;
-        public string DepartureAirport { set => departureAirport = value; }
+        public string DepartureAirport { get => departureAirport; set => departureAirport = value; }
         string arrivalAirport;
-        public string ArrivalAirport { set => arrivalAirport = value; }
+        public string ArrivalAirport { get => arrivalAirport; set => arrivalAirport = value; }
         string notes;
-        public string Notes { set => notes = value; }
+        public string Notes { get => notes; set => notes = value; }
         /// <summary>
         /// The cost is text, so a missing value stays null, not zero.
         /// </summary>
         string incrementalCosts;
-        public string IncrementalCosts { set => incrementalCosts = value; }
+        public string IncrementalCosts { get => incrementalCosts; set => incrementalCosts = value; }
         string passengers;
-        public string Passengers { set => passengers = value; }
+        public string Passengers { get => passengers; set => passengers = value; }
     }
 }

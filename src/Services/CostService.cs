@@ -17,8 +17,8 @@ namespace ObleVel
 
             using HttpClient client = new HttpClient();
             using MultipartFormDataContent content = new MultipartFormDataContent();
-            StreamContent file = new StreamContent(await photo.OpenReadAsync());
-            file.Headers.ContentType = new MediaTypeHeaderValue(photo.ContentType ?? "application/octet-stream");
+            StreamContent file = new StreamContent(File.OpenRead(photo.FullPath));
+            file.Headers.ContentType = new MediaTypeHeaderValue("application/octet-stream");
             content.Add(new StringContent(Constants.APIKey), "code");
             content.Add(new StringContent(await Methods.UserToken()), "usertoken");
             content.Add(file, "receipt", photo.FileName);

@@ -13,8 +13,16 @@ namespace ObleVel.ViewModels
         public Command UpdateResults { get; }
         
         // Generates all results once navigated to
-        public CalculationsViewModel() =>
-        UpdateResultsAsync();
+        public CalculationsViewModel()
+        {
+            UploadReceiptCommand = new Command(UploadReceiptAsync);
+            UpdateResults = new Command(() =>
+            {
+                IsRefreshing = true;
+                UpdateResultsAsync();
+            });
+            UpdateResultsAsync();
+        }
 
         // Upload a receipt
         async void UploadReceiptAsync() =>

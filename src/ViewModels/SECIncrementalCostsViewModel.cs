@@ -32,6 +32,7 @@ namespace ObleVel.ViewModels
 
         public bool IsRefreshing
         {
+            get => isRefreshing;
             set
             {
                 isRefreshing = value;
@@ -41,6 +42,7 @@ namespace ObleVel.ViewModels
 
         public string CurrentYear
         {
+            get => currentYear;
             set
             {
                 currentYear = value;
@@ -50,6 +52,7 @@ namespace ObleVel.ViewModels
 
         public string HeightRequestCollection1
         {
+            get => heightRequestCollection1;
             set
             {
                 heightRequestCollection1 = value;
@@ -121,6 +124,7 @@ namespace ObleVel.ViewModels
 
         public ObservableCollection<SECIncrementalCosts> CalculationResultsList
         {
+            get => calculationResultsList;
             set
             {
                 calculationResultsList = value;

@@ -34,13 +34,15 @@ namespace ObleVel.ViewModels
 
         }
 
-        public string CurrentYear { set => currentYear = value.ToString(); }
+        public string CurrentYear { get => currentYear; set { currentYear = value.ToString(); OnPropertyChanged(); } }
 
         public ObservableCollection<SIFLDetails> SIFLResultsList
         {
+            get => siflResultsList;
             set
             {
                 siflResultsList = value;
+                OnPropertyChanged();
             }
         }
 
@@ -62,8 +64,8 @@ namespace ObleVel.ViewModels
             // list.
             var jsonApiResponse = JsonConvert.DeserializeObject<SIFLDetails>(json);
             siflResultsList.Add(jsonApiResponse);
-            // Stores the raw JSON text, not a year value.
-            CurrentYear = json;
+            // The year of the flight.
+            CurrentYear = jsonApiResponse?.FlightDate.Year.ToString() ?? "";
         }
 
 

@@ -27,6 +27,7 @@ namespace ObleVel.ViewModels
 
         public string CurrentYear
         {
+            get => currentYear;
             set
             {
                 currentYear = value;
@@ -86,6 +87,7 @@ namespace ObleVel.ViewModels
 
         public ObservableCollection<Flights> FlightsResultsList
         {
+            get => flightsResultsList;
             set
             {
                 flightsResultsList = value;

@@ -34,13 +34,15 @@ namespace ObleVel.ViewModels
 
         }
 
-        public string CurrentYear { set => currentYear = value.ToString(); }
+        public string CurrentYear { get => currentYear; set { currentYear = value.ToString(); OnPropertyChanged(); } }
 
         public ObservableCollection<Passengers2> PassengersResultsList
         {
+            get => passengersResultsList;
             set
             {
                 passengersResultsList = value;
+                OnPropertyChanged();
             }
         }
 
@@ -64,8 +66,8 @@ namespace ObleVel.ViewModels
             // the list.
             var jsonApiResponse = JsonConvert.DeserializeObject<Passengers2>(json);
             passengersResultsList.Add(jsonApiResponse);
-            // The raw JSON text is stored here, not a year value.
-            CurrentYear = json;
+            // The year of the passenger's flight.
+            CurrentYear = jsonApiResponse?.Date.Year.ToString() ?? "";
         }
 
 

@@ -181,6 +181,7 @@ public sealed class Screen(AppHost host)
             Picker => Picker.SelectedItemProperty,
             Switch => Switch.IsToggledProperty,
             DatePicker => DatePicker.DateProperty,
+            ItemsView => ItemsView.ItemsSourceProperty,
             _ => null
         };
         return property == null ? null : BoundPath(element, property);
@@ -189,8 +190,8 @@ public sealed class Screen(AppHost host)
     static string BoundPath(BindableObject bindable, BindableProperty property)
     {
         var context = typeof(BindableObject).GetMethod("GetContext", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(bindable, [property]);
-        var binding = context?.GetType().GetProperty("Binding", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(context)
-            ?? context?.GetType().GetField("Binding", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(context);
+        var bindings = context?.GetType().GetField("Bindings", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(context);
+        var binding = bindings?.GetType().GetMethod("GetValue", Type.EmptyTypes)?.Invoke(bindings, null);
         return (binding as Binding)?.Path;
     }
 

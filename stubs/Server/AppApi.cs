@@ -63,9 +63,38 @@ public sealed partial class StandInServer
         });
     }
 
+    /// <summary>
+    /// Answers a list request ("random|address" with the user's token and settings) with the list
+    /// computed from the user's flights of the perspective year.
+    /// </summary>
+    void MapList(RouteGroupBuilder api, string function, Func<List<FlightRecord>, UserRecord, List<JObject>> compute) =>
+        api.MapPost(function, async (HttpRequest request) =>
+        {
+            var query = LinkQuery(await ReadBody(request));
+            if (UserOfToken(query["usertoken"]) is not UserRecord user)
+                return Refuse("Unauthorized", 401);
+            var calculations = JObject.Parse((string)JObject.Parse(query["usercalculations"] ?? "{\"calculations\":\"{}\"}")["calculations"]);
+            return Results.Text(JsonConvert.SerializeObject(compute(Calculations.OfYear(FlightsOf(user.Email), (int?)calculations["perspective_year"] ?? 0), user)), "application/json");
+        });
+
     void MapAppApi(RouteGroupBuilder api)
     {
         MapFlights(api);
+        MapList(api, "/api/aircraftaccessjson", (flights, _) => Calculations.Flights(flights));
+        MapList(api, "/api/utlicensesseccjson", (flights, user) => Calculations.IncrementalCosts(flights, user.Email));
+        MapList(api, "/api/businessusejson", (flights, _) => Calculations.BusinessUse(flights));
+        MapList(api, "/api/siflamountsjson", (flights, _) => Calculations.SIFLAmounts(flights));
+        MapList(api, "/api/section274json", (flights, _) => Calculations.Section274(flights));
+        api.MapPost("/api/receipts", async (HttpRequest request) =>
+        {
+            var form = await request.ReadFormAsync();
+            if (UserOfToken(form["usertoken"]) is not UserRecord user || form.Files["receipt"] is not IFormFile receipt)
+                return Refuse("Unauthorized", 401);
+            string folder = Directory.CreateDirectory(Path.Combine(Store.Folder, "receipts", user.Email)).FullName;
+            await using var file = File.Create(Path.Combine(folder, Path.GetFileName(receipt.FileName)));
+            await receipt.CopyToAsync(file);
+            return Results.Ok();
+        });
         api.MapGet("/api/aircrafttypes", () => Results.Text(JObject.Parse(Store.DataFile("aircraft-types.json"))["types"].ToString(), "application/json"));
         api.MapGet("/flightentry.example/entryRouter/aircraftlistentry/", (HttpRequest request) =>
             UserOfRequest(request) is UserRecord user

@@ -43,6 +43,8 @@ public sealed partial class StandInServer
                 return Results.Ok("Registered");
             });
         });
+        backend.MapGet("/getSIFLDetails", () => Results.Text(JsonConvert.SerializeObject(Calculations.SIFLDetails(FlightsOf(lastSignedIn)).LastOrDefault()), "application/json"));
+        backend.MapGet("/getPassengersDetails", () => Results.Text(JsonConvert.SerializeObject(Calculations.Passengers(FlightsOf(lastSignedIn)).LastOrDefault()), "application/json"));
     }
 
     void MapAccountService(RouteGroupBuilder account)
