@@ -11,5 +11,13 @@ public partial class EmailLogs : ContentPage
 		// The view model comes in through the constructor, so the page gets whatever instance the
 		// DI container registers.
 		BindingContext = emailLogsViewModel;
+		YearPicker.ItemsSource = Enumerable.Range(DateTime.Now.Year - 4, 5).Reverse().Select(year => year.ToString()).ToList();
+		FlightsOrPassengersPicker.ItemsSource = new[] { "Flights", "Passengers" };
+	}
+
+	protected override void OnAppearing()
+	{
+		base.OnAppearing();
+		(BindingContext as EmailLogsViewModel)?.LoadLogs();
 	}
 }

@@ -19,6 +19,10 @@ namespace ObleVel
 					fonts.AddFont("OpenSans-Regular.ttf", "OpenSansRegular");
 				});
 
+			// The Email Logs page gets its view model from the container.
+			builder.Services.AddTransient<EmailLogs>();
+			builder.Services.AddTransient<ViewModels.EmailLogsViewModel>();
+
 			return builder.Build();
 		}
 	}

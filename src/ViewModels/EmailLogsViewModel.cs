@@ -18,9 +18,35 @@ public partial class EmailLogsViewModel : ObservableObject
     [ObservableProperty] private string advisorEmailAddress;
     [ObservableProperty] private string passengersOrFlights;
 
+    // The lists that the Flights and Passengers screens show; what is sent is taken from them.
+    readonly ShowFlightsViewModel flights = new ShowFlightsViewModel();
+    readonly ShowPassengersViewModel passengers = new ShowPassengersViewModel();
+
     public EmailLogsViewModel()
 	{
+        // Each of the two sets its CurrentYear last, once its list is in.
+        flights.PropertyChanged += (_, e) =>
+        {
+            if (e.PropertyName == nameof(ShowFlightsViewModel.CurrentYear))
+                FlightDataForEmail = flights.FlightsResultsList?.ToList();
+        };
+        passengers.PropertyChanged += (_, e) =>
+        {
+            if (e.PropertyName == nameof(ShowPassengersViewModel.CurrentYear))
+                PassengerDataForEmail = passengers.PassengersResultsList?.Where(p => p != null).ToList();
+        };
     }
+
+    /// <summary>Loads the flights of the year picked and the passengers, as their screens do.</summary>
+    public void LoadLogs()
+    {
+        if (!string.IsNullOrEmpty(CurrentYear))
+            Preferences.Set(Constants.UserPerspective, CurrentYear);
+        flights.UpdateResults.Execute(null);
+        passengers.UpdateResults.Execute(null);
+    }
+
+    partial void OnCurrentYearChanged(string value) => LoadLogs();
 
     /// <summary>
     /// The generated command wraps this async void method, so an exception from the request or the

@@ -84,7 +84,31 @@ public sealed partial class StandInServer
         });
     }
 
+    /// <summary>Writes an email into the outbox folder and answers with the text the app shows.</summary>
+    IResult Send(string to, string copy, string subject, IEnumerable<string> lines)
+    {
+        if (string.IsNullOrWhiteSpace(to) || !to.Contains('@'))
+            return Refuse("The log was not sent: no valid email address to send it to.");
+        string folder = Directory.CreateDirectory(Path.Combine(Store.Folder, "outbox")).FullName;
+        string recipients = string.IsNullOrWhiteSpace(copy) ? to : to + ", " + copy;
+        File.WriteAllLines(Path.Combine(folder, $"{DateTime.UtcNow:yyyyMMddHHmmssfff}-{Guid.NewGuid():N}.txt"),
+            new[] { "To: " + recipients, "Subject: " + subject, "" }.Concat(lines));
+        return Results.Text($"{subject} was sent to {recipients}.");
+    }
+
     void MapFlightLogApi(RouteGroupBuilder api)
     {
+        api.MapPost("/EmailFlights", async (HttpRequest request) =>
+        {
+            var log = JObject.Parse(await ReadBody(request));
+            var flights = (log["Flights"] as JArray ?? []).Select(f => $"{(DateTime?)f["Date"]:yyyy-MM-dd} {f["Aircraft"]} {f["DepartureAirport"]}-{f["ArrivalAirport"]}: {f["FlightMiles"]} miles, {f["FlightHours"]} hours, {f["BlockHours"]} block hours");
+            return Send((string)log["FailedEmail"], (string)log["Advisor"], $"Your flight log for {log["Year"]}", flights);
+        });
+        api.MapPost("/EmailLogs", async (HttpRequest request) =>
+        {
+            var log = JObject.Parse(await ReadBody(request));
+            var passengers = (log["Passengers"] as JArray ?? []).Select(p => $"{(DateTime?)p["Date"]:yyyy-MM-dd} {p["Passenger"]} on {p["Aircraft"]}: business {p["BusinessFlight"]}, personal {p["PersonalFlight"]}, responsible {p["ResponsibleEmployee"]}");
+            return Send((string)log["Person"], null, "Your passenger log", passengers);
+        });
     }
 }
