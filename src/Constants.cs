@@ -30,6 +30,10 @@ namespace ObleVel
         public const string SubscriptionId = "FuelTaxMonthlySubscription";
         public const string PrivacyPolicyUrl = "https://www.vendor-site.example/Applications/FuelTax/privacy-policy.html";
         public const string TermsConditionsUrl = "https://www.vendor-site.example/Applications/FuelTax/terms-and-conditions.html";
+        public const string FAQUrl = "https://www.vendor-site.example/Applications/FuelTax/faq.html";
+        public const string UserManualUrl = "https://www.vendor-site.example/Applications/FuelTax/user-manual.html";
+        public const string LearningCenterUrl = "https://www.vendor-site.example/Applications/FuelTax/learning-center.html";
+        public const string SupportEmail = "support@account-service.example";
         public static readonly string SendPushNotificationFunction = APIBaseUrl + "api/sendpushnotification";
         public const string USERNAME = "Username";
         public const string TOKEN_SETTING = "UserToken";

@@ -1,5 +1,6 @@
 using ObleVel.Models;
 using System.Net.Mail;
+using Microsoft.Maui.ApplicationModel.Communication;
 
 
 #if ANDROID
@@ -14,16 +15,19 @@ public partial class ContactUs : ContentPage
     public ContactUs()
     {
         InitializeComponent();
+        BindingContext = new ViewModels.HelpViewModel();
     }
 
-    public void SendSms(Object sender, EventArgs e)
+    /// <summary>Composes a text message to the number that the button holds.</summary>
+    public async void SendSms(Object sender, EventArgs e)
     {
-       
-
+        string number = (sender as Button)?.CommandParameter?.ToString();
+        await Sms.Default.ComposeAsync(new SmsMessage("Hello, I have a question about LormeVia.", number));
     }
 
-    public void SendEmail(Object sender, EventArgs e)
+    /// <summary>Composes an email to the app's support address asking for the FAQ.</summary>
+    public async void SendEmail(Object sender, EventArgs e)
     {
-      
+        await Email.Default.ComposeAsync(new EmailMessage("LormeVia FAQ", "Please send me the LormeVia FAQ.", Constants.SupportEmail));
     }
 }

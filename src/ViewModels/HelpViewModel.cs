@@ -15,11 +15,21 @@ public class HelpViewModel : BaseViewModel
     /// reaches no caller.
     /// </summary>
     private async void ShowFAQ()
-    { }
+    {
+        await Browser.OpenAsync(Constants.FAQUrl, BrowserLaunchMode.SystemPreferred);
+    }
     private async void ShowUserManual()
-    { }
+    {
+        await Browser.OpenAsync(Constants.UserManualUrl, BrowserLaunchMode.SystemPreferred);
+    }
     private async void ShowLearningCenter()
-    { }
+    {
+        await Browser.OpenAsync(Constants.LearningCenterUrl, BrowserLaunchMode.SystemPreferred);
+    }
     public HelpViewModel()
-    { }
+    {
+        ShowFAQCommand = showFAQ = new Command(ShowFAQ);
+        ShowUserManualCommand = showUserManual = new Command(ShowUserManual);
+        ShowLearningCenterCommand = showLearningCenter = new Command(ShowLearningCenter);
+    }
 }
