@@ -16,6 +16,8 @@ public partial class AppShell : Shell
         Routing.RegisterRoute(nameof(Views.SettingsPage), typeof(Views.SettingsPage));
         Routing.RegisterRoute(nameof(Views.SIFLDetailsPage), typeof(Views.SIFLDetailsPage));
         Routing.RegisterRoute(nameof(Views.SECIncrementalCostsPage), typeof(Views.SECIncrementalCostsPage));
+        Routing.RegisterRoute(nameof(Views.PurchaseSubscriptionPage), typeof(Views.PurchaseSubscriptionPage));
+        Routing.RegisterRoute(nameof(Views.PurchaseSubscriptionDirectPage), typeof(Views.PurchaseSubscriptionDirectPage));
 
     }
 
@@ -26,5 +28,6 @@ public partial class AppShell : Shell
     public void ReloadMenuItems() => MainThread.BeginInvokeOnMainThread(() =>
         LogInMenuItem.Text = string.IsNullOrEmpty(App.LocalStorage.Email) ? "Log In" : "Log In (" + App.LocalStorage.Email + ")");
 
-    async void OnLogInClicked(object sender, EventArgs e) => await GoToAsync("LogIn");
+    /// <summary>A menu entry opens the route that it names over the current screen.</summary>
+    async void OnMenuRouteClicked(object sender, EventArgs e) => await GoToAsync((string)((MenuItem)sender).CommandParameter);
 }

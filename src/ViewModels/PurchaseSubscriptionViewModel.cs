@@ -29,6 +29,7 @@ namespace ObleVel.ViewModels
         {
             ReviewEditRecordsCommand = new Command(ExecuteReviewEditRecordsCommand);
             InitializePurchasedRecordsCommand = new Command(InitializeExecutePurchasedRecords);
+            PurchaseSubscriptionCommand = new Command(PurchaseSubscriptionCommandAsync);
 
             productId = Constants.SubscriptionId;
         }
@@ -44,8 +45,12 @@ namespace ObleVel.ViewModels
 
         public Command PurchaseSubscriptionCommand
         {
+            get => purchaseSubscriptionCommand;
             set => purchaseSubscriptionCommand = value;
         }
+
+        /// <summary>Checks the purchased records when the screen appears.</summary>
+        public void Appearing() => InitializePurchasedRecordsCommand.Execute(null);
 
         async void InitializeExecutePurchasedRecords()
         {

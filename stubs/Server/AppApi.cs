@@ -80,6 +80,24 @@ public sealed partial class StandInServer
     void MapAppApi(RouteGroupBuilder api)
     {
         MapFlights(api);
+        api.MapPost("/api/appmetasettings", async (HttpRequest request) =>
+        {
+            var body = JObject.Parse(await ReadBody(request));
+            if (UserOfToken((string)body["usertoken"]) is not UserRecord user)
+                return Refuse("Unauthorized", 401);
+            ChangeSettings(user.Email, s => s[(string)body["name"]] = (string)body["value"]);
+            return Results.Ok();
+        });
+        // Push notifications are recorded, not delivered.
+        api.MapPost("/api/sendpushnotification", async (HttpRequest request) =>
+        {
+            string notification = await ReadBody(request);
+            Store.Change<string, int>("pushnotifications", all => { all.Add(notification); return all.Count; });
+            return Results.Ok();
+        });
+        // Card payments: the billing stand-in declines every card.
+        api.MapPost("/api/stripereceipts", () =>
+            Results.Text(new JArray(new JObject { ["statusCode"] = 400, ["message"] = "Your card was declined." }, new JArray()).ToString(), "application/json"));
         MapList(api, "/api/aircraftaccessjson", (flights, _) => Calculations.Flights(flights));
         MapList(api, "/api/utlicensesseccjson", (flights, user) => Calculations.IncrementalCosts(flights, user.Email));
         MapList(api, "/api/businessusejson", (flights, _) => Calculations.BusinessUse(flights));
