@@ -71,7 +71,7 @@ public sealed class Screen(AppHost host)
                 case "pick": On<Picker>(words, p => Pick(p, words.Length > 2 ? words[2] : "")); break;
                 case "toggle": On<Switch>(words, s => s.IsToggled = !s.IsToggled); break;
                 case "date": On<DatePicker>(words, d => d.Date = DateTime.ParseExact(words[2], "yyyy-MM-dd", CultureInfo.InvariantCulture)); break;
-                case "go": host.Loop.Invoke(() => { _ = Shell.Current.GoToAsync(rest); }); break;
+                case "go": host.Loop.Invoke(() => Shell.Current.GoToAsync(rest).ContinueWith(t => host.Output.WriteLine("[host] " + t.Exception.InnerException.Message), TaskContinuationOptions.OnlyOnFaulted)); break;
                 case "back": Back(); break;
                 default: host.Output.WriteLine("commands: show, tap TEXT, type NAME TEXT, pick NAME ITEM, toggle NAME, date NAME yyyy-mm-dd, go ROUTE, back, quit"); return;
             }
@@ -128,8 +128,8 @@ public sealed class Screen(AppHost host)
         for (var e = element; e != null; e = e.Parent)
             if (e is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault() is TapGestureRecognizer tap)
             {
-                typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-                    .Invoke(tap, tap.GetType().GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetParameters().Select(p => p.ParameterType == typeof(View) ? (object)view : null).ToArray());
+                var send = typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                send.Invoke(tap, send.GetParameters().Select(p => p.ParameterType == typeof(View) ? view : null).ToArray());
                 return;
             }
         throw new InvalidOperationException($"no button \"{text}\" on this page");
