@@ -21,8 +21,6 @@ namespace ObleVel
 
         public void Writedatefilters(datefilters filter) => connection.Insert(filter);
 
-        public List<Flightdatum> Readflightdatumdata() => connection.Table<Flightdatum>().ToList();
-
         /// <summary>Empties the aircraft table; throws while the database has none.</summary>
         public void Purgeairctaftfootprintdata() => connection.Execute("DELETE FROM AircraftDetails");
     }

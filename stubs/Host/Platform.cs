@@ -18,7 +18,6 @@ namespace ObleVel.Host;
 
 public sealed class AppHost
 {
-    static AppHost current;
     readonly ConcurrentQueue<(TaskCompletionSource<string> Answer, string[] Choices)> pendingDialogs = new();
 
     public MainLoop Loop { get; } = new MainLoop();
@@ -38,7 +37,7 @@ public sealed class AppHost
     /// <summary>Registers the platform parts, builds the real app and opens its window.</summary>
     public static AppHost Start(string dataFolder, TextWriter output)
     {
-        var host = current = new AppHost(dataFolder, output);
+        var host = new AppHost(dataFolder, output);
         Directory.CreateDirectory(dataFolder);
         host.CountRequests();
         host.RegisterPlatform();

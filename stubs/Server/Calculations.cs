@@ -15,6 +15,9 @@ namespace ObleVel.Server;
 
 public static class Calculations
 {
+    static readonly Lazy<JObject> SIFLRates = new(() => JObject.Parse(Store.DataFile("sifl-rates.json")));
+    static readonly Lazy<JObject> VariableCosts = new(() => JObject.Parse(Store.DataFile("variable-costs.json")));
+
     static double Number(string text) => double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out double value) ? value : 0;
 
     static bool Yes(string flag) => flag == "True";
@@ -114,7 +117,7 @@ public static class Calculations
     /// <summary>The SIFL fare of one personal passenger's flight.</summary>
     public static double SIFL(FlightRecord flight, PassengerRecord passenger)
     {
-        var rates = JObject.Parse(Store.DataFile("sifl-rates.json"));
+        var rates = SIFLRates.Value;
         double miles = Miles(flight), fare = (double)rates["terminalCharge"], from = 0;
         foreach (var band in rates["bands"])
         {
@@ -152,7 +155,7 @@ public static class Calculations
     /// <summary>The SEC incremental cost of each flight with a personal passenger.</summary>
     public static List<JObject> IncrementalCosts(IEnumerable<FlightRecord> flights, string email)
     {
-        var costs = JObject.Parse(Store.DataFile("variable-costs.json"));
+        var costs = VariableCosts.Value;
         return flights.Where(f => f.passengers.Any(p => Yes(p.PersonalFlight))).Select(f => new JObject
         {
             ["Email"] = email,

@@ -1,4 +1,4 @@
-using ObleVel.Server;
+using Microsoft.Maui.Storage;
 
 namespace ObleVel.Tests;
 
@@ -16,6 +16,13 @@ public class FlightTests(AppFixture app)
         return email;
     }
 
+    /// <summary>The flights in the app's local database.</summary>
+    static List<Models.Flightdatum> SavedFlights()
+    {
+        using var database = new SQLite.SQLiteConnection(Path.Combine(FileSystem.AppDataDirectory, "flights.db3"));
+        return database.Table<Models.Flightdatum>().ToList();
+    }
+
     string[] Passengers(params string[] commands) => ["tap Passengers", .. commands, "tap Send", "tap Close"];
 
     [Fact]
@@ -29,7 +36,7 @@ public class FlightTests(AppFixture app)
         var flight = Assert.Single(app.Server.FlightsOf(email));
         Assert.Equal(("Pilatus PC-12", "2026-12-01", "300", "1.5", "KTEB", "KBOS"), (flight.Aircraft, flight.FlightDate, flight.Miles, flight.FlightHours, flight.DepartureAirport, flight.ArrivalAirport));
         Assert.Equal(["Carol", "Dan"], flight.passengers.Select(p => p.Name));
-        Assert.Contains(app.Run(() => new DatabaseHelper().Readflightdatumdata()), row => row.Passenger1 == "Carol" && row.Passenger2 == "Dan" && row.Miles == "300");
+        Assert.Contains(SavedFlights(), row => row.Passenger1 == "Carol" && row.Passenger2 == "Dan" && row.Miles == "300");
     }
 
     [Fact]
@@ -125,7 +132,7 @@ public class FlightTests(AppFixture app)
         }
 
         Assert.Contains("[alert] Flight Entry: Unable to reach database, please sync first and/or check service and try again.", shown);
-        Assert.Contains(app.Run(() => new DatabaseHelper().Readflightdatumdata()), row => row.Passenger1 == "Nina");
+        Assert.Contains(SavedFlights(), row => row.Passenger1 == "Nina");
     }
 
     [Fact]
