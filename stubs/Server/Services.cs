@@ -22,8 +22,9 @@ public class UserRecord
 
 public sealed partial class StandInServer
 {
-    /// <summary>The user who last signed in; the backend's reads, which carry no user, answer for this one.</summary>
-    string lastSignedIn;
+    /// <summary>The user who last signed in, kept in the store so that it outlives the server; the backend's reads,
+    /// which carry no user, answer for this one.</summary>
+    string LastSignedIn => Store.Read<string>("signed-in").SingleOrDefault();
 
     public UserRecord FindUser(Func<UserRecord, bool> match) => Store.Read<UserRecord>("users").FirstOrDefault(match);
 
@@ -43,8 +44,8 @@ public sealed partial class StandInServer
                 return Results.Ok("Registered");
             });
         });
-        backend.MapGet("/getSIFLDetails", () => Results.Text(JsonConvert.SerializeObject(Calculations.SIFLDetails(FlightsOf(lastSignedIn)).LastOrDefault()), "application/json"));
-        backend.MapGet("/getPassengersDetails", () => Results.Text(JsonConvert.SerializeObject(Calculations.Passengers(FlightsOf(lastSignedIn)).LastOrDefault()), "application/json"));
+        backend.MapGet("/getSIFLDetails", () => Results.Text(JsonConvert.SerializeObject(Calculations.SIFLDetails(FlightsOf(LastSignedIn)).LastOrDefault()), "application/json"));
+        backend.MapGet("/getPassengersDetails", () => Results.Text(JsonConvert.SerializeObject(Calculations.Passengers(FlightsOf(LastSignedIn)).LastOrDefault()), "application/json"));
     }
 
     void MapAccountService(RouteGroupBuilder account)
@@ -58,7 +59,7 @@ public sealed partial class StandInServer
             var user = FindUser(u => string.Equals(u.Email, email, StringComparison.OrdinalIgnoreCase) && u.Password == password);
             if (user == null)
                 return Results.Json(new { Login = "NOTLOGGEDIN", Error = "Wrong email or password" }, statusCode: 401);
-            lastSignedIn = user.Email;
+            Store.Change<string, bool>("signed-in", names => { names.Clear(); names.Add(user.Email); return true; });
             return Results.Json(new { Login = "SUCCESS", user.Email, user.FirstName, user.LastName, SubStatus = "Prevent", SubStart = "", Plan = "", user.Token });
         });
         account.MapPost("/api_password_reset.php", (HttpRequest request) =>
