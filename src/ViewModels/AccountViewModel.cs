@@ -99,7 +99,7 @@ public class AccountViewModel : BaseViewModel
     public string SubscriptionStatus => App.LocalStorage.SubStatus == "Allow" ? "Active" : "Inactive";
 
     //Command: Load Name
-    void OnSetName()
+    async void OnSetName()
     {
         Email = App.LocalStorage.Email;
         OnPropertyChanged(nameof(SubscriptionStatus));
@@ -111,12 +111,13 @@ public class AccountViewModel : BaseViewModel
         else
         {
             (Application.Current.MainPage as AppShell).ShowLoading(true);
-            var task = Task.Run(() => ((App)Application.Current).WebTrackingLogin());
+            var task = ((App)Application.Current).WebTrackingLogin();
 
-            if (task.Result == true)
+            if (await task == true)
             {
                 FirstName = App.LocalStorage.FirstName;
                 LastName = App.LocalStorage.LastName;
+                (Application.Current.MainPage as AppShell).ShowLoading(false);
             }
             else
             {
@@ -196,8 +197,8 @@ public class AccountViewModel : BaseViewModel
 		try
 		{
 			using HttpClient client = new HttpClient();
-			string uriString = Constants.AccountServiceUrl + "api_account_webtracking_login.php?username=" + App.LocalStorage.Email + "&password=" + App.LocalStorage.Password + "&appname=ObleVel";
-			HttpResponseMessage? response = await client.GetAsync(uriString);
+			string uriString = Constants.AccountServiceUrl + "api_account_webtracking_login.php?username=" + Uri.EscapeDataString(App.LocalStorage.Email ?? "") + "&appname=ObleVel";
+			HttpResponseMessage? response = await client.PostAsync(uriString, new FormUrlEncodedContent(new Dictionary<string, string> { ["id"] = App.LocalStorage.Email, ["password"] = App.LocalStorage.Password, ["prog"] = "ObleVel" }));
 			string responseValue;
 			if (response.StatusCode == System.Net.HttpStatusCode.OK)
 			{
@@ -258,9 +259,9 @@ public class AccountViewModel : BaseViewModel
                 FormUrlEncodedContent content = new FormUrlEncodedContent(values);
 
                 string uriString = Constants.AccountServiceUrl + "api_account_webtracking_login.php?username=" +
-                                   App.LocalStorage.Email + "&password=" +
-                                   App.LocalStorage.Password + "&appname=ObleVel";
+                                   Uri.EscapeDataString(App.LocalStorage.Email ?? "") + "&appname=ObleVel";
                 HttpResponseMessage? response = await client.PostAsync(uriString, content);
+                response.EnsureSuccessStatusCode();
 
                 string responseValue;
                 if (response.StatusCode == System.Net.HttpStatusCode.OK)
@@ -297,6 +298,11 @@ public class AccountViewModel : BaseViewModel
             {
                 Debug.WriteLine("That login ain't right");
                 Console.WriteLine("Outer Exception: " + e.Message);
+                await Shell.Current.DisplayAlert("Account", "Login failed please try refreshing the pages", "OK").ContinueWith((task) =>
+                {
+                    //Close Loading Spinner
+                    (Application.Current.MainPage as AppShell).ShowLoading(false);
+                });
             }
 #endif
     }
@@ -510,9 +516,9 @@ public class AccountViewModel : BaseViewModel
 							h.Add(userName, "username");
 							h.Add(userPassword, "password");
 
-							string uriString = Constants.AccountServiceRootUrl + "delete-account.php?username=" + App.LocalStorage.Email + "&password=" + App.LocalStorage.Password;
+							string uriString = Constants.AccountServiceRootUrl + "delete-account.php?username=" + Uri.EscapeDataString(App.LocalStorage.Email ?? "");
 
-							HttpResponseMessage? response = await client.GetAsync(uriString);
+							HttpResponseMessage? response = await client.PostAsync(uriString, h);
 
 
 							//Check and save response
@@ -536,7 +542,7 @@ public class AccountViewModel : BaseViewModel
                                 FormUrlEncodedContent content = new FormUrlEncodedContent(values);
 
                                 string uriString = Constants.AccountServiceRootUrl + "delete-account.php?username=" +
-                                                   App.LocalStorage.Email + "&password=" + App.LocalStorage.Password;
+                                                   Uri.EscapeDataString(App.LocalStorage.Email ?? "");
 
                                 HttpResponseMessage? response = await client.PostAsync(uriString, content);
 

@@ -33,7 +33,7 @@ public partial class EmailLogsViewModel : ObservableObject
         passengers.PropertyChanged += (_, e) =>
         {
             if (e.PropertyName == nameof(ShowPassengersViewModel.CurrentYear))
-                PassengerDataForEmail = passengers.PassengersResultsList?.Where(p => p != null).ToList();
+                PassengerDataForEmail = passengers.PassengersResultsList?.ToList();
         };
     }
 
@@ -49,78 +49,85 @@ public partial class EmailLogsViewModel : ObservableObject
     partial void OnCurrentYearChanged(string value) => LoadLogs();
 
     /// <summary>
-    /// The generated command wraps this async void method, so an exception from the request or the
-    /// alert is not caught here and is not awaited by the caller.
+    /// The generated command wraps this async void method, so a failed request is caught here and
+    /// shown, as the caller does not await it.
     /// </summary>
     [RelayCommand]
     public async void SendEmailLogs()
     {
-        // Any value other than exactly "Flights", including null, takes the passenger branch.
-        if (PassengersOrFlights == "Flights")
+        try
         {
-            FlightRootObject flightRoot = new FlightRootObject();
-            // The user's address goes in FailedEmail and the advisor's in Advisor; the year is
-            // sent as the string held in CurrentYear.
-            flightRoot.FailedEmail = EmailAddress;
-            flightRoot.Flights = FlightDataForEmail;
-            flightRoot.Year = CurrentYear;
-            flightRoot.Advisor = AdvisorEmailAddress;
-
-            string jsonString = JsonConvert.SerializeObject(flightRoot);
-            StringContent content = new StringContent(jsonString, Encoding.UTF8, "application/json");
-
-            // MaxResponseContentBufferSize of 256000 bytes makes reading a larger reply throw
-            // instead of buffering it.
-            using (var httpClient = new HttpClient() { MaxResponseContentBufferSize = 256000 })
+            // Any value other than exactly "Flights", including null, takes the passenger branch.
+            if (PassengersOrFlights == "Flights")
             {
-                httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+                FlightRootObject flightRoot = new FlightRootObject();
+                // The user's address goes in FailedEmail and the advisor's in Advisor; the year is
+                // sent as the string held in CurrentYear.
+                flightRoot.FailedEmail = EmailAddress;
+                flightRoot.Flights = FlightDataForEmail;
+                flightRoot.Year = CurrentYear;
+                flightRoot.Advisor = AdvisorEmailAddress;
 
-                // send POST request
-                using (var response = await httpClient.PostAsync(Constants.FlightLogApiUrl + "EmailFlights", content))
+                string jsonString = JsonConvert.SerializeObject(flightRoot);
+                StringContent content = new StringContent(jsonString, Encoding.UTF8, "application/json");
+
+                // MaxResponseContentBufferSize of 256000 bytes makes reading a larger reply throw
+                // instead of buffering it.
+                using (var httpClient = new HttpClient() { MaxResponseContentBufferSize = 256000 })
                 {
-                    // The body is read before checking the status so the service's own text is
-                    // shown on success and on failure alike.
-                    string apiResponse = await response.Content.ReadAsStringAsync();
-                    if (response.IsSuccessStatusCode)
+                    httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+
+                    // send POST request
+                    using (var response = await httpClient.PostAsync(Constants.FlightLogApiUrl + "EmailFlights", content))
                     {
-                        await App.Current.MainPage.DisplayAlert("LormeVia", apiResponse, "Ok");
+                        // The body is read before checking the status so the service's own text is
+                        // shown on success and on failure alike.
+                        string apiResponse = await response.Content.ReadAsStringAsync();
+                        if (response.IsSuccessStatusCode)
+                        {
+                            await App.Current.MainPage.DisplayAlert("LormeVia", apiResponse, "Ok");
+                        }
+                        else
+                        {
+                            await App.Current.MainPage.DisplayAlert("LormeVia", apiResponse, "Ok");
+                        }
                     }
-                    else
+                }
+            }
+            else
+            {
+                PassengerRootObject passengerRoot = new PassengerRootObject();
+                // Passenger logs carry only the user's address in Person, with no year or advisor.
+                passengerRoot.Person = EmailAddress;
+                passengerRoot.Passengers = PassengerDataForEmail;
+
+                string jsonString = JsonConvert.SerializeObject(passengerRoot);
+                StringContent content = new StringContent(jsonString, Encoding.UTF8, "application/json");
+
+                using (var httpClient = new HttpClient() { MaxResponseContentBufferSize = 256000 })
+                {
+                    httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+
+                    // send POST request
+                    using (var response = await httpClient.PostAsync(Constants.FlightLogApiUrl + "EmailLogs", content))
                     {
-                        await App.Current.MainPage.DisplayAlert("LormeVia", apiResponse, "Ok");
+                        string apiResponse = await response.Content.ReadAsStringAsync();
+                        if (response.IsSuccessStatusCode)
+                        {
+                            // Both outcomes show the same title and the raw reply text.
+                            await App.Current.MainPage.DisplayAlert("Welcome To LormeVia", apiResponse, "Ok");
+                        }
+                        else
+                        {
+                            await App.Current.MainPage.DisplayAlert("Welcome To LormeVia", apiResponse, "Ok");
+                        }
                     }
                 }
             }
         }
-        else
+        catch (Exception e)
         {
-            PassengerRootObject passengerRoot = new PassengerRootObject();
-            // Passenger logs carry only the user's address in Person, with no year or advisor.
-            passengerRoot.Person = EmailAddress;
-            passengerRoot.Passengers = PassengerDataForEmail;
-
-            string jsonString = JsonConvert.SerializeObject(passengerRoot);
-            StringContent content = new StringContent(jsonString, Encoding.UTF8, "application/json");
-
-            using (var httpClient = new HttpClient() { MaxResponseContentBufferSize = 256000 })
-            {
-                httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-
-                // send POST request
-                using (var response = await httpClient.PostAsync(Constants.FlightLogApiUrl + "EmailLogs", content))
-                {
-                    string apiResponse = await response.Content.ReadAsStringAsync();
-                    if (response.IsSuccessStatusCode)
-                    {
-                        // Both outcomes show the same title and the raw reply text.
-                        await App.Current.MainPage.DisplayAlert("Welcome To LormeVia", apiResponse, "Ok");
-                    }
-                    else
-                    {
-                        await App.Current.MainPage.DisplayAlert("Welcome To LormeVia", apiResponse, "Ok");
-                    }
-                }
-            }
+            await App.Current.MainPage.DisplayAlert("LormeVia", "The log was not sent: " + e.Message, "Ok");
         }
     }
 }

@@ -650,12 +650,12 @@ namespace ObleVel.ViewModels
         /// Handles the submit command. It builds one passenger view model per slot, rejects the
         /// entry under incremental-cost accounting or when required fields are missing, and
         /// otherwise uploads the flight, saves it locally, then either navigates to maintenance
-        /// entry or broadcasts an update. Being async void, exceptions outside the try blocks are
-        /// not returned to the caller.
+        /// entry once the flight is uploaded or broadcasts an update. Being async void, exceptions
+        /// outside the try blocks are not returned to the caller.
         /// </summary>
         private async void UploadFlightandPassengers()
         {
-            
+            bool uploaded = false;
             List<PassengersViewModel> passengers = new List<PassengersViewModel>();
             // Exactly eight slots; index i here maps to the fields suffixed i + 1 (passengers[0]
             // takes passenger1, responsibleEmployee1, and so on).
@@ -821,13 +821,13 @@ namespace ObleVel.ViewModels
                     //parses our data utilizing Newtonsoft
                     var responseString = await flightDataResponse.Content.ReadAsStringAsync();
 
-                    // Only an empty response body counts as success. A non-empty body other than
-                    // the exact failure text produces no message at all.
-                    if (!string.IsNullOrEmpty(responseString))
+                    // Only a success status with an empty response body counts as success; any
+                    // other answer is shown as a failure.
+                    if (!flightDataResponse.IsSuccessStatusCode || !string.IsNullOrEmpty(responseString))
                     {
                         // This match is exact and case-sensitive, including the three trailing
                         // dots; any change to the service wording turns this failure into the
-                        // silent non-empty case above.
+                        // general one below.
                         if (responseString == "Flight And Passenger Uploads Unsuccessful...")
                         {
                             //couldn't upload the data because there's probably overlapping flight hours between aircraft
@@ -835,12 +835,16 @@ namespace ObleVel.ViewModels
                             MessagingCenter.Send(this, "InputValidationFailed", ive);
                            
                         }
+                        else
+                        {
+                            MessagingCenter.Send(this, "InputValidationFailed", new InputValidationException("Error: " + (responseString == "" ? flightDataResponse.StatusCode.ToString() : responseString)));
+                        }
                     }
 
 
                     else
                     {
-                       
+                        uploaded = true;
                     
                         // The success alert is skipped when continuing to maintenance entry, since
                         // the page navigates away immediately after this method.
@@ -1049,13 +1053,15 @@ namespace ObleVel.ViewModels
             }
 
             // This runs after every path above, including a rejected entry and a failed upload or
-            // save, so navigation or the update message happens regardless of the outcome.
+            // save; maintenance entry opens only once the flight is uploaded, else the entry stays
+            // on screen, and the update message is sent regardless of the outcome.
             if (isMaintenanceToggled)
             {
                 // The route is absolute ("//"), so the maintenance page replaces the current
                 // navigation stack instead of being pushed onto it. The returned task is not
                 // awaited.
-                Shell.Current.GoToAsync("//EnterAircraftMaintenanceData");
+                if (uploaded)
+                    Shell.Current.GoToAsync("//EnterAircraftMaintenanceData");
             }
             else
             {
@@ -1300,25 +1306,22 @@ namespace ObleVel.ViewModels
 
         /// <summary>
         /// Loads the data the form needs: the repo, the aircraft list from the service, and the
-        /// picker entries. Any exception in this block is swallowed, so on failure the form simply
-        /// stays unpopulated.
+        /// picker entries. On any exception in this block the form stays unpopulated and the user
+        /// is told.
         /// </summary>
         protected override async Task OnDataLoadAsync()
         {
             try
             {
-                //Wait on user aircraft entry response from third party (microsoft and back)
-                await UserActiveAircraftAccessorFunctionInEndpoint();
-                
-
                 var helper = new DatabaseHelper();
+                //Wait on user aircraft entry response from third party (microsoft and back)
                 // Repo is set through the property so the bound field updates; the same value is
                 // later copied into every passenger slot on submit.
                 Repo = await UserActiveAircraftAccessorFunctionInEndpoint();
 
                 //continue calling microsoft, await response, deserialize, asynchronously resolve
                 var client = await GetHTTPClient();
-                var aircraftResponse = await client.GetAsync("flightentry.example/entryRouter/aircraftlistentry/").Result.Content.ReadAsStringAsync();
+                var aircraftResponse = await (await client.GetAsync("flightentry.example/entryRouter/aircraftlistentry/")).Content.ReadAsStringAsync();
                 // AircraftList is assigned through its property and the loop below reads the
                 // backing field; both hold the same list after this line.
                 AircraftList = JsonConvert.DeserializeObject<List<AircraftDetails>>(aircraftResponse);
@@ -1363,7 +1366,7 @@ namespace ObleVel.ViewModels
             }
             catch (Exception e)
             {
-               
+                MessagingCenter.Send(this, "InputValidationFailed", new InputValidationException("Unable to reach database, please sync first and/or check service and try again."));
 
             }
 

@@ -101,22 +101,29 @@ namespace ObleVel.ViewModels
 
             requestMessage.Content = new StringContent(link);
 
-            var response = await httpClient.SendAsync(requestMessage);
-
-            if (response.IsSuccessStatusCode)
+            try
             {
-                string csvSECIncrementalCostsString = await response.Content.ReadAsStringAsync();
+                var response = await httpClient.SendAsync(requestMessage);
 
-                if (csvSECIncrementalCostsString != null)
+                if (response.IsSuccessStatusCode)
                 {
-                    CalculationResultsList = JsonConvert.DeserializeObject<ObservableCollection<SECIncrementalCosts>>(csvSECIncrementalCostsString);
-                    CurrentYear = Preferences.Get(Constants.UserPerspective, "0");
+                    string csvSECIncrementalCostsString = await response.Content.ReadAsStringAsync();
+
+                    if (csvSECIncrementalCostsString != null)
+                    {
+                        CalculationResultsList = JsonConvert.DeserializeObject<ObservableCollection<SECIncrementalCosts>>(csvSECIncrementalCostsString);
+                        CurrentYear = Preferences.Get(Constants.UserPerspective, "0");
+                    }
+                }
+                else
+                {
+                    Debug.WriteLine(@"\tERROR {0}", response.StatusCode);
+                    Methods.DisplayAlert(Constants.Error, $"{response.StatusCode}", Constants.OK);
                 }
             }
-            else
+            catch (Exception e)
             {
-                Debug.WriteLine(@"\tERROR {0}", response.StatusCode);
-                Methods.DisplayAlert(Constants.Error, $"{response.StatusCode}", Constants.OK);
+                Methods.DisplayAlert(Constants.Error, e.Message, Constants.OK);
             }
 
             IsRefreshing = false;

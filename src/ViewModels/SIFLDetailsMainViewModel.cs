@@ -51,21 +51,33 @@ namespace ObleVel.ViewModels
 
         async Task SIFLDetailsRecieve()
         {
+            try
+            {
+                //JSON Response for the SIFLResults
+                using HttpClient client = new();
+                var responseData = await client.GetAsync(Constants.BackendUrl + "getSIFLDetails");
+                if (!responseData.IsSuccessStatusCode)
+                {
+                    Methods.DisplayAlert(Constants.Error, $"{responseData.StatusCode}", Constants.OK);
+                    return;
+                }
 
-            //JSON Response for the SIFLResults
-            using HttpClient client = new();
-            var responseData = await client.GetAsync(Constants.BackendUrl + "getSIFLDetails");
+                SIFLResultsList = new ObservableCollection<SIFLDetails>();
 
-            SIFLResultsList = new ObservableCollection<SIFLDetails>();
-
-            //Converting response to JSON string & deserializing string into the necessary model
-            string json = await responseData.Content.ReadAsStringAsync();
-            // The response is read as one SIFLDetails object and added as the only item of a fresh
-            // list.
-            var jsonApiResponse = JsonConvert.DeserializeObject<SIFLDetails>(json);
-            siflResultsList.Add(jsonApiResponse);
-            // The year of the flight.
-            CurrentYear = jsonApiResponse?.FlightDate.Year.ToString() ?? "";
+                //Converting response to JSON string & deserializing string into the necessary model
+                string json = await responseData.Content.ReadAsStringAsync();
+                // The response is read as one SIFLDetails object and, when there is one, added as
+                // the only item of a fresh list.
+                var jsonApiResponse = JsonConvert.DeserializeObject<SIFLDetails>(json);
+                if (jsonApiResponse != null)
+                    siflResultsList.Add(jsonApiResponse);
+                // The year of the flight.
+                CurrentYear = jsonApiResponse?.FlightDate.Year.ToString() ?? "";
+            }
+            catch (Exception e)
+            {
+                Methods.DisplayAlert(Constants.Error, e.Message, Constants.OK);
+            }
         }
 
 

@@ -108,10 +108,13 @@ namespace ObleVel.ViewModels
                 };
 
                 var appMetaResponse = await httpClient.SendAsync(appMetaRequestMessage);
+                if (!appMetaResponse.IsSuccessStatusCode)
+                    await Methods.DisplayAlert(Constants.Error, $"{appMetaResponse.StatusCode}", Constants.OK);
             }
             catch (Exception ex)
             {
                 Debug.WriteLine($"[ChangeCountRepositioningSettingCommand]: {ex}");
+                await Methods.DisplayAlert(Constants.Error, ex.Message, Constants.OK);
             }
         }
 

@@ -66,22 +66,29 @@ namespace ObleVel.ViewModels
 
             requestMessage.Content = new StringContent(link);
 
-            var response = await httpClient.SendAsync(requestMessage);
-
-            if (response.IsSuccessStatusCode)
+            try
             {
-                string jsonFlightString = await response.Content.ReadAsStringAsync();
+                var response = await httpClient.SendAsync(requestMessage);
 
-                if (jsonFlightString != null)
+                if (response.IsSuccessStatusCode)
                 {
-                    FlightsResultsList = JsonConvert.DeserializeObject<ObservableCollection<Flights>>(jsonFlightString);
-                    CurrentYear = Preferences.Get(Constants.UserPerspective, "0");
+                    string jsonFlightString = await response.Content.ReadAsStringAsync();
+
+                    if (jsonFlightString != null)
+                    {
+                        FlightsResultsList = JsonConvert.DeserializeObject<ObservableCollection<Flights>>(jsonFlightString);
+                        CurrentYear = Preferences.Get(Constants.UserPerspective, "0");
+                    }
+                }
+                else
+                {
+                    Debug.WriteLine(@"\tERROR {0}", response.StatusCode);
+                    Methods.DisplayAlert(Constants.Error, $"{response.StatusCode}", Constants.OK);
                 }
             }
-            else
+            catch (Exception e)
             {
-                Debug.WriteLine(@"\tERROR {0}", response.StatusCode);
-                Methods.DisplayAlert(Constants.Error, $"{response.StatusCode}", Constants.OK);
+                Methods.DisplayAlert(Constants.Error, e.Message, Constants.OK);
             }
         }
 

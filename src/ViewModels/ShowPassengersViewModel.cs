@@ -51,23 +51,35 @@ namespace ObleVel.ViewModels
 
         async Task PassengersDetailsRecieve()
         {
+            try
+            {
+                //JSON Response for the PassengersResults
+                using HttpClient client = new();
+                var responseData = await client.GetAsync(Constants.BackendUrl + "getPassengersDetails");
+                if (!responseData.IsSuccessStatusCode)
+                {
+                    Methods.DisplayAlert(Constants.Error, $"{responseData.StatusCode}", Constants.OK);
+                    return;
+                }
 
-            //JSON Response for the PassengersResults
-            using HttpClient client = new();
-            var responseData = await client.GetAsync(Constants.BackendUrl + "getPassengersDetails");
+                // The setter replaces the list, so each run starts from an empty collection before
+                // the single result is added.
+                PassengersResultsList = new ObservableCollection<Passengers2>();
 
-            // The setter replaces the list, so each run starts from an empty collection before the
-            // single result is added.
-            PassengersResultsList = new ObservableCollection<Passengers2>();
-
-            //Converting response to JSON string & deserializing string into the necessary model
-            string json = await responseData.Content.ReadAsStringAsync();
-            // The response is read as a single Passengers2 object, and that one item is added to
-            // the list.
-            var jsonApiResponse = JsonConvert.DeserializeObject<Passengers2>(json);
-            passengersResultsList.Add(jsonApiResponse);
-            // The year of the passenger's flight.
-            CurrentYear = jsonApiResponse?.Date.Year.ToString() ?? "";
+                //Converting response to JSON string & deserializing string into the necessary model
+                string json = await responseData.Content.ReadAsStringAsync();
+                // The response is read as a single Passengers2 object, and that one item, when there
+                // is one, is added to the list.
+                var jsonApiResponse = JsonConvert.DeserializeObject<Passengers2>(json);
+                if (jsonApiResponse != null)
+                    passengersResultsList.Add(jsonApiResponse);
+                // The year of the passenger's flight.
+                CurrentYear = jsonApiResponse?.Date.Year.ToString() ?? "";
+            }
+            catch (Exception e)
+            {
+                Methods.DisplayAlert(Constants.Error, e.Message, Constants.OK);
+            }
         }
 
 

@@ -206,7 +206,7 @@ namespace ObleVel.ViewModels
              }
             catch (Exception e)
             {
-                throw e;
+                await Shell.Current.DisplayAlert("SignUp Error", e.Message, "OK");
             }
 
 }

@@ -19,7 +19,7 @@ public sealed partial class StandInServer : IAsyncDisposable
     public string Url { get; private set; }
     /// <summary>While set, every connection is dropped, as when the services cannot be reached.</summary>
     public bool Down { get; set; }
-    /// <summary>Every request received, as "METHOD /path".</summary>
+    /// <summary>Every request received, as "METHOD /path?query".</summary>
     public System.Collections.Concurrent.ConcurrentQueue<string> Requests { get; } = new();
     public Store Store { get; }
 
@@ -32,7 +32,7 @@ public sealed partial class StandInServer : IAsyncDisposable
         app = builder.Build();
         app.Use(async (context, next) =>
         {
-            Requests.Enqueue(context.Request.Method + " " + context.Request.Path);
+            Requests.Enqueue(context.Request.Method + " " + context.Request.Path + context.Request.QueryString);
             if (Down)
                 context.Abort();
             else

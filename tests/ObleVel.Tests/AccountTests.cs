@@ -24,6 +24,13 @@ public class AccountTests(AppFixture app)
     {
         app.NewUser();
         App.LocalStorage.FirstName = null;
+
+        app.Type("tap Get Started");
+        Assert.Contains("Ann Pilot", app.Page);
+        Assert.False(app.Run(() => Shell.Current.IsBusy), "the spinner is still shown");
+
+        app.Type("back");
+        App.LocalStorage.FirstName = null;
         App.LocalStorage.Password = "wrong";
 
         Assert.Contains("[alert] Warning: Failed to login.", app.Type("tap Get Started"));
@@ -58,7 +65,9 @@ public class AccountTests(AppFixture app)
     {
         app.NewUser();
 
-        Assert.Contains("[alert] Message: In order to change your password", app.Type("tap Get Started", "tap Change Password"));
+        var requests = app.RequestsDuring(() =>
+            Assert.Contains("[alert] Message: In order to change your password", app.Type("tap Get Started", "tap Change Password")));
+        Assert.DoesNotContain(requests, r => r.Contains("secret123"));
     }
 
     [Theory]
@@ -84,9 +93,11 @@ public class AccountTests(AppFixture app)
         Assert.Contains("[alert] DELETE ACCOUNT?", app.Type("tap Delete Account", "No"));
         Assert.NotNull(app.Server.FindUser(u => u.Email == email));
 
-        string shown = app.Type("tap Delete Account", "Yes", "");
+        string shown = null;
+        var requests = app.RequestsDuring(() => shown = app.Type("tap Delete Account", "Yes", ""));
 
         Assert.Contains("deleted successfully", shown);
+        Assert.DoesNotContain(requests, r => r.Contains("secret123"));
         Assert.Null(app.Server.FindUser(u => u.Email == email));
         Assert.Null(App.LocalStorage.Email);
         Assert.True(app.Host.QuitRequested);
@@ -131,13 +142,13 @@ public class AccountTests(AppFixture app)
         app.Type("tap Get Started", "tap FAA SIFL Settings");
 
         var saves = app.RequestsDuring(() => app.Type("toggle CountRepositioning"));
-        Assert.Single(saves, r => r.EndsWith("/api/aircraftaccesscsv"));
+        Assert.Single(saves, r => r.EndsWith("/api/aircraftaccesscsv?"));
         Assert.Equal("True", app.Server.FindUser(u => u.Email == email).Settings["count_repositioning"]);
 
         app.Type("back", "tap FAA SIFL Settings");
         Assert.Contains("[switch CountRepositioning] on", app.Page);
 
         var model = app.Run(() => (SettingsViewModel)app.Screen.CurrentPage.BindingContext);
-        Assert.DoesNotContain(app.RequestsDuring(() => app.Run(() => model.CountRepositioning = true)), r => r.EndsWith("/api/aircraftaccesscsv"));
+        Assert.DoesNotContain(app.RequestsDuring(() => app.Run(() => model.CountRepositioning = true)), r => r.EndsWith("/api/aircraftaccesscsv?"));
     }
 }

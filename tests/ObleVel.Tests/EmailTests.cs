@@ -48,5 +48,16 @@ public class EmailTests(AppFixture app)
         string shown = app.Type("pick FlightsOrPassengersPicker Flights", "type EmailAddress nobody", "tap Send");
 
         Assert.Contains("[alert] LormeVia: The log was not sent: no valid email address to send it to.", shown);
+
+        app.Server.Down = true;
+        try
+        {
+            shown = app.Type("", "type EmailAddress me@example.com", "tap Send");
+        }
+        finally
+        {
+            app.Server.Down = false;
+        }
+        Assert.Contains("[alert] LormeVia: The log was not sent:", shown);
     }
 }

@@ -136,11 +136,25 @@ public class FlightTests(AppFixture app)
     }
 
     [Fact]
-    public void WithMaintenanceOnSaveUploadsAndOpensMaintenance()
+    public void TheFlightScreenAsksForTheRepoOnceWhenItOpens()
+    {
+        app.NewUser();
+
+        var requests = app.RequestsDuring(() => app.Type("go //EnterFlightData"));
+
+        Assert.Single(requests, r => r.EndsWith("/owneroperatormatch/"));
+    }
+
+    [Fact]
+    public void WithMaintenanceOnSaveOpensMaintenanceOnlyOnceTheFlightIsUploaded()
     {
         string email = NewFlight();
 
-        app.Type([.. Passengers("type Passenger1 Carol"), "toggle IsMaintenanceToggled", "tap Save"]);
+        Assert.Contains("Client side validation", app.Type("toggle IsMaintenanceToggled", "tap Save"));
+        app.Type("");
+        Assert.StartsWith("== Enter Flight ==", app.Page);
+
+        app.Type([.. Passengers("type Passenger1 Carol"), "tap Save"]);
 
         Assert.StartsWith("== Aircraft Maintenance ==", app.Page);
         Assert.Equal("True", Assert.Single(app.Server.FlightsOf(email)).MaintenanceOrTraining);

@@ -8,9 +8,9 @@ public class LoginTests(AppFixture app)
 {
     static string NewEmail() => "new" + Guid.NewGuid().ToString("N")[..8] + "@example.com";
 
-    string[] SignUp(string firstName, string email) =>
+    string[] SignUp(string firstName, string email, string repeat = "secret123") =>
         ["go LogIn", "tap Sign Up", "type FirstName " + firstName, "type LastName Pilot", "type Email " + email,
-         "type Password secret123", "type Password1 secret123", "toggle IsTermsToggled", "tap Sign Up"];
+         "type Password secret123", "type Password1 " + repeat, "toggle IsTermsToggled", "tap Sign Up"];
 
     [Fact]
     public void SignUpRegistersAndHandsTheCredentialsToLogIn()
@@ -25,26 +25,40 @@ public class LoginTests(AppFixture app)
         Assert.NotNull(app.Server.FindUser(u => u.Email == email && u.FirstName == "Ann"));
     }
 
-    [Fact]
-    public void SignUpWithAnEmptyFirstNameStaysOnSignUpAndSendsNothing()
+    [Theory]
+    [InlineData("", "secret123")]
+    [InlineData("Ann", "secret124")]
+    public void SignUpWithAnEmptyFirstNameOrAMismatchedRepeatStaysOnSignUpAndSendsNothing(string firstName, string repeat)
     {
         string email = NewEmail();
         app.Home();
 
-        var requests = app.RequestsDuring(() => app.Type(SignUp("", email)));
+        var requests = app.RequestsDuring(() => app.Type(SignUp(firstName, email, repeat)));
 
         Assert.StartsWith("== Sign Up ==", app.Page);
         Assert.DoesNotContain(requests, r => r.EndsWith("/register"));
     }
 
     [Fact]
-    public void SignUpWithARegisteredEmailShowsTheSignUpError()
+    public void SignUpWithARegisteredEmailOrNoServiceShowsTheSignUpError()
     {
         string email = app.NewUser();
 
         string shown = app.Type(SignUp("Ann", email));
 
         Assert.Contains("[alert] SignUp Error: Invalid Details", shown);
+
+        app.Home();
+        app.Server.Down = true;
+        try
+        {
+            shown = app.Type(SignUp("Ann", NewEmail()));
+        }
+        finally
+        {
+            app.Server.Down = false;
+        }
+        Assert.Contains("[alert] SignUp Error:", shown);
     }
 
     [Fact]

@@ -86,6 +86,40 @@ public class ResultsTests(AppFixture app)
         Assert.Contains("- Dan | " + DateTime.Now.Year + "-01-11 | on Pilatus PC-12 | business: True | personal: False | responsible: Bob", app.Page);
     }
 
+    [Fact]
+    public void WithNoFlightsThePassengersListIsEmpty()
+    {
+        app.NewUser();
+
+        app.Type("go //Passengers");
+
+        Assert.Contains("[list PassengersResultsList] 0 item(s)", app.Page);
+    }
+
+    [Theory]
+    [InlineData("go //Flights")]
+    [InlineData("go //Passengers")]
+    [InlineData("tap Calculations", "tap Incremental Costs")]
+    [InlineData("tap Calculations", "tap SIFL")]
+    public void WithNoServiceTheErrorShows(params string[] commands)
+    {
+        app.NewUser();
+        app.Type(commands[..^1]);
+        app.Server.Down = true;
+        string shown;
+        try
+        {
+            shown = app.Type(commands[^1]);
+        }
+        finally
+        {
+            app.Server.Down = false;
+        }
+
+        Assert.Contains("[alert] Error:", shown);
+        Assert.False(app.Run(() => app.Screen.CurrentPage.BindingContext is ViewModels.SECIncrementalCostsViewModel { IsRefreshing: true }));
+    }
+
     [Theory]
     [InlineData("go //Flights")]
     [InlineData("tap Calculations", "tap Incremental Costs")]

@@ -46,5 +46,15 @@ public class StartTests(AppFixture app)
         Assert.True(first.Wait(5000) && first.Result, "the first tween was not stopped");
         Assert.True(second.Wait(5000) && !second.Result, "the second tween did not run to its end");
         Assert.Equal(Colors.White, app.Run(() => button.BackgroundColor));
+
+        // A color never set starts the tween from transparent.
+        Task<bool> third = null;
+        app.Run(() =>
+        {
+            button.BackgroundColor = null;
+            third = (Task<bool>)button.BackgroundColorTo(Colors.Red, length: 100);
+        });
+        Assert.True(third.Wait(5000) && !third.Result, "the tween from no color did not run to its end");
+        Assert.Equal(Colors.Red, app.Run(() => button.BackgroundColor));
     }
 }

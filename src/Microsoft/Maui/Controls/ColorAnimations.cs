@@ -21,9 +21,9 @@ public static class ColorAnimationExtensions_Button
         TaskCompletionSource<bool> animationCompletionSource = new TaskCompletionSource<bool>();
 
         // The start color is read once, at call time. If an earlier run is stopped partway, the
-        // new tween starts from whatever color that run had reached, so there is no jump. The
-        // property must hold a Color when the call starts.
-        Color currentColor = (Color)button.GetType().GetProperty("BackgroundColor").GetValue(button);
+        // new tween starts from whatever color that run had reached, so there is no jump. A
+        // property with no color set starts from transparent.
+        Color currentColor = (Color)button.GetType().GetProperty("BackgroundColor").GetValue(button) ?? Colors.Transparent;
 
         // Animations are keyed by name per element. Stopping the earlier run with the same name
         // keeps two tweens from writing the same property on alternate frames.
@@ -58,7 +58,7 @@ public static class ColorAnimationExtensions_Button
     {
         // Captured before any earlier run is stopped, so an interrupted fade continues from its
         // current color.
-        Color currentColor = (Color)button.GetType().GetProperty("TextColor").GetValue(button);
+        Color currentColor = (Color)button.GetType().GetProperty("TextColor").GetValue(button) ?? Colors.Transparent;
 
         if (button.AnimationIsRunning("TextColorAnimation"))
             button.AbortAnimation("TextColorAnimation");
@@ -85,7 +85,7 @@ public static class ColorAnimationExtensions_Button
     /// </summary>
     public static Task BorderColorTo(this Button button, Color toColor, uint rate = 16, uint length = 250, Easing easing = null)
     {
-        Color currentColor = (Color)button.GetType().GetProperty("BorderColor").GetValue(button);
+        Color currentColor = (Color)button.GetType().GetProperty("BorderColor").GetValue(button) ?? Colors.Transparent;
 
         if (button.AnimationIsRunning("BorderColorAnimation"))
             button.AbortAnimation("BorderColorAnimation");
@@ -124,7 +124,7 @@ public static class ColorAnimationExtensions_Entry
 
         // The start point is fixed here. Calling again with a new target mid-run starts from the
         // color reached so far.
-        Color currentColor = (Color)entry.GetType().GetProperty("BackgroundColor").GetValue(entry);
+        Color currentColor = (Color)entry.GetType().GetProperty("BackgroundColor").GetValue(entry) ?? Colors.Transparent;
 
         // Stopping the earlier run first keeps only one writer on BackgroundColor for this entry.
         if (entry.AnimationIsRunning("BackgroundColorAnimation"))
@@ -151,7 +151,7 @@ public static class ColorAnimationExtensions_Entry
     /// </summary>
     public static Task TextColorTo(this Entry entry, Color toColor, uint rate = 16, uint length = 250, Easing easing = null)
     {
-        Color currentColor = (Color)entry.GetType().GetProperty("TextColor").GetValue(entry);
+        Color currentColor = (Color)entry.GetType().GetProperty("TextColor").GetValue(entry) ?? Colors.Transparent;
 
         if (entry.AnimationIsRunning("TextColorAnimation"))
             entry.AbortAnimation("TextColorAnimation");
@@ -176,8 +176,8 @@ public static class ColorAnimationExtensions_Entry
     /// </summary>
     public static Task PlaceholderColorTo(this Entry entry, Color toColor, uint rate = 16, uint length = 250, Easing easing = null)
     {
-        // The property must already hold a Color; the cast takes whatever the getter returns.
-        Color currentColor = (Color)entry.GetType().GetProperty("PlaceholderColor").GetValue(entry);
+        // A placeholder with no color set starts from transparent.
+        Color currentColor = (Color)entry.GetType().GetProperty("PlaceholderColor").GetValue(entry) ?? Colors.Transparent;
 
         if (entry.AnimationIsRunning("PlaceholderColorAnimation"))
             entry.AbortAnimation("PlaceholderColorAnimation");
@@ -211,7 +211,7 @@ public static class ColorAnimationExtensions_Editor
     {
         TaskCompletionSource<bool> animationCompletionSource = new TaskCompletionSource<bool>();
 
-        Color currentColor = (Color)editor.GetType().GetProperty("BackgroundColor").GetValue(editor);
+        Color currentColor = (Color)editor.GetType().GetProperty("BackgroundColor").GetValue(editor) ?? Colors.Transparent;
 
         if (editor.AnimationIsRunning("BackgroundColorAnimation"))
             editor.AbortAnimation("BackgroundColorAnimation");
@@ -237,7 +237,7 @@ public static class ColorAnimationExtensions_Editor
     /// </summary>
     public static Task TextColorTo(this Editor editor, Color toColor, uint rate = 16, uint length = 250, Easing easing = null)
     {
-        Color currentColor = (Color)editor.GetType().GetProperty("TextColor").GetValue(editor);
+        Color currentColor = (Color)editor.GetType().GetProperty("TextColor").GetValue(editor) ?? Colors.Transparent;
 
         if (editor.AnimationIsRunning("TextColorAnimation"))
             editor.AbortAnimation("TextColorAnimation");
@@ -261,7 +261,7 @@ public static class ColorAnimationExtensions_Editor
     /// </summary>
     public static Task PlaceholderColorTo(this Editor editor, Color toColor, uint rate = 16, uint length = 250, Easing easing = null)
     {
-        Color currentColor = (Color)editor.GetType().GetProperty("PlaceholderColor").GetValue(editor);
+        Color currentColor = (Color)editor.GetType().GetProperty("PlaceholderColor").GetValue(editor) ?? Colors.Transparent;
 
         if (editor.AnimationIsRunning("PlaceholderColorAnimation"))
             editor.AbortAnimation("PlaceholderColorAnimation");
@@ -295,7 +295,7 @@ public static class ColorAnimationExtensions_SearchBar
     {
         TaskCompletionSource<bool> animationCompletionSource = new TaskCompletionSource<bool>();
 
-        Color currentColor = (Color)searchBar.GetType().GetProperty("BackgroundColor").GetValue(searchBar);
+        Color currentColor = (Color)searchBar.GetType().GetProperty("BackgroundColor").GetValue(searchBar) ?? Colors.Transparent;
 
         if (searchBar.AnimationIsRunning("BackgroundColorAnimation"))
             searchBar.AbortAnimation("BackgroundColorAnimation");
@@ -318,7 +318,7 @@ public static class ColorAnimationExtensions_SearchBar
     /// </summary>
     public static Task TextColorTo(this SearchBar searchBar, Color toColor, uint rate = 16, uint length = 250, Easing easing = null)
     {
-        Color currentColor = (Color)searchBar.GetType().GetProperty("TextColor").GetValue(searchBar);
+        Color currentColor = (Color)searchBar.GetType().GetProperty("TextColor").GetValue(searchBar) ?? Colors.Transparent;
 
         if (searchBar.AnimationIsRunning("TextColorAnimation"))
             searchBar.AbortAnimation("TextColorAnimation");
@@ -342,7 +342,7 @@ public static class ColorAnimationExtensions_SearchBar
     /// </summary>
     public static Task PlaceholderColorTo(this SearchBar searchBar, Color toColor, uint rate = 16, uint length = 250, Easing easing = null)
     {
-        Color currentColor = (Color)searchBar.GetType().GetProperty("PlaceholderColor").GetValue(searchBar);
+        Color currentColor = (Color)searchBar.GetType().GetProperty("PlaceholderColor").GetValue(searchBar) ?? Colors.Transparent;
 
         if (searchBar.AnimationIsRunning("PlaceholderColorAnimation"))
             searchBar.AbortAnimation("PlaceholderColorAnimation");
@@ -364,8 +364,8 @@ public static class ColorAnimationExtensions_SearchBar
 }
 
 /// <summary>
-/// Color tweens for Label. Only HighlightedColorTo checks for null and falls back to a default
-/// start color.
+/// Color tweens for Label. With no color set, HighlightedColorTo starts from black and the others
+/// from transparent.
 /// </summary>
 public static class ColorAnimationExtensions_Label
 {
@@ -377,7 +377,7 @@ public static class ColorAnimationExtensions_Label
     {
         TaskCompletionSource<bool> animationCompletionSource = new TaskCompletionSource<bool>();
 
-        Color currentColor = (Color)label.GetType().GetProperty("BackgroundColor").GetValue(label);
+        Color currentColor = (Color)label.GetType().GetProperty("BackgroundColor").GetValue(label) ?? Colors.Transparent;
 
         if (label.AnimationIsRunning("BackgroundColorAnimation"))
             label.AbortAnimation("BackgroundColorAnimation");
@@ -400,7 +400,7 @@ public static class ColorAnimationExtensions_Label
     /// </summary>
     public static Task TextColorTo(this Label label, Color toColor, uint rate = 16, uint length = 250, Easing easing = null)
     {
-        Color currentColor = (Color)label.GetType().GetProperty("TextColor").GetValue(label);
+        Color currentColor = (Color)label.GetType().GetProperty("TextColor").GetValue(label) ?? Colors.Transparent;
 
         if (label.AnimationIsRunning("TextColorAnimation"))
             label.AbortAnimation("TextColorAnimation");
@@ -420,8 +420,7 @@ public static class ColorAnimationExtensions_Label
         return animationCompletionSource.Task;
     }
     /// <summary>
-    /// Unlike the other tweens, this one checks for null and tolerates a property with no color
-    /// set.
+    /// Unlike the other tweens, this one starts from black when the property has no color set.
     /// </summary>
     public static Task HighlightedColorTo(this Label label, Color toColor, uint rate = 16, uint length = 250, Easing easing = null)
     {
@@ -476,7 +475,7 @@ public static class ColorAnimationExtensions_Picker
     {
         TaskCompletionSource<bool> animationCompletionSource = new TaskCompletionSource<bool>();
 
-        Color currentColor = (Color)picker.GetType().GetProperty("BackgroundColor").GetValue(picker);
+        Color currentColor = (Color)picker.GetType().GetProperty("BackgroundColor").GetValue(picker) ?? Colors.Transparent;
 
         if (picker.AnimationIsRunning("BackgroundColorAnimation"))
             picker.AbortAnimation("BackgroundColorAnimation");
@@ -499,7 +498,7 @@ public static class ColorAnimationExtensions_Picker
     /// </summary>
     public static Task TextColorTo(this Picker picker, Color toColor, uint rate = 16, uint length = 250, Easing easing = null)
     {
-        Color currentColor = (Color)picker.GetType().GetProperty("TextColor").GetValue(picker);
+        Color currentColor = (Color)picker.GetType().GetProperty("TextColor").GetValue(picker) ?? Colors.Transparent;
 
         if (picker.AnimationIsRunning("TextColorAnimation"))
             picker.AbortAnimation("TextColorAnimation");
@@ -519,11 +518,11 @@ public static class ColorAnimationExtensions_Picker
         return animationCompletionSource.Task;
     }
     /// <summary>
-    /// Title color tween for Picker. TitleColor must hold a Color when the call starts.
+    /// Title color tween for Picker. A TitleColor not set starts from transparent.
     /// </summary>
     public static Task TitleColorTo(this Picker picker, Color toColor, uint rate = 16, uint length = 250, Easing easing = null)
     {
-        Color currentColor = (Color)picker.GetType().GetProperty("TitleColor").GetValue(picker);
+        Color currentColor = (Color)picker.GetType().GetProperty("TitleColor").GetValue(picker) ?? Colors.Transparent;
 
         if (picker.AnimationIsRunning("TitleColorAnimation"))
             picker.AbortAnimation("TitleColorAnimation");
@@ -547,7 +546,7 @@ public static class ColorAnimationExtensions_Picker
     /// </summary>
     public static Task PlaceholderColorTo(this Picker picker, Color toColor, uint rate = 16, uint length = 250, Easing easing = null)
     {
-        Color currentColor = (Color)picker.GetType().GetProperty("PlaceholderColor").GetValue(picker);
+        Color currentColor = (Color)picker.GetType().GetProperty("PlaceholderColor").GetValue(picker) ?? Colors.Transparent;
 
         if (picker.AnimationIsRunning("PlaceholderColorAnimation"))
             picker.AbortAnimation("PlaceholderColorAnimation");
@@ -580,7 +579,7 @@ public static class ColorAnimationExtensions_DatePicker
     {
         TaskCompletionSource<bool> animationCompletionSource = new TaskCompletionSource<bool>();
 
-        Color currentColor = (Color)datePicker.GetType().GetProperty("BackgroundColor").GetValue(datePicker);
+        Color currentColor = (Color)datePicker.GetType().GetProperty("BackgroundColor").GetValue(datePicker) ?? Colors.Transparent;
 
         if (datePicker.AnimationIsRunning("BackgroundColorAnimation"))
             datePicker.AbortAnimation("BackgroundColorAnimation");
@@ -603,7 +602,7 @@ public static class ColorAnimationExtensions_DatePicker
     /// </summary>
     public static Task TextColorTo(this DatePicker datePicker, Color toColor, uint rate = 16, uint length = 250, Easing easing = null)
     {
-        Color currentColor = (Color)datePicker.GetType().GetProperty("TextColor").GetValue(datePicker);
+        Color currentColor = (Color)datePicker.GetType().GetProperty("TextColor").GetValue(datePicker) ?? Colors.Transparent;
 
         if (datePicker.AnimationIsRunning("TextColorAnimation"))
             datePicker.AbortAnimation("TextColorAnimation");
@@ -628,7 +627,7 @@ public static class ColorAnimationExtensions_DatePicker
     /// </summary>
     public static Task TitleColorTo(this DatePicker datePicker, Color toColor, uint rate = 16, uint length = 250, Easing easing = null)
     {
-        Color currentColor = (Color)datePicker.GetType().GetProperty("TitleColor").GetValue(datePicker);
+        Color currentColor = (Color)datePicker.GetType().GetProperty("TitleColor").GetValue(datePicker) ?? Colors.Transparent;
 
         if (datePicker.AnimationIsRunning("TitleColorAnimation"))
             datePicker.AbortAnimation("TitleColorAnimation");
@@ -661,7 +660,7 @@ public static class ColorAnimationExtensions_TimePicker
     {
         TaskCompletionSource<bool> animationCompletionSource = new TaskCompletionSource<bool>();
 
-        Color currentColor = (Color)timePicker.GetType().GetProperty("BackgroundColor").GetValue(timePicker);
+        Color currentColor = (Color)timePicker.GetType().GetProperty("BackgroundColor").GetValue(timePicker) ?? Colors.Transparent;
 
         if (timePicker.AnimationIsRunning("BackgroundColorAnimation"))
             timePicker.AbortAnimation("BackgroundColorAnimation");
@@ -684,7 +683,7 @@ public static class ColorAnimationExtensions_TimePicker
     /// </summary>
     public static Task TextColorTo(this TimePicker timePicker, Color toColor, uint rate = 16, uint length = 250, Easing easing = null)
     {
-        Color currentColor = (Color)timePicker.GetType().GetProperty("TextColor").GetValue(timePicker);
+        Color currentColor = (Color)timePicker.GetType().GetProperty("TextColor").GetValue(timePicker) ?? Colors.Transparent;
 
         if (timePicker.AnimationIsRunning("TextColorAnimation"))
             timePicker.AbortAnimation("TextColorAnimation");
@@ -708,7 +707,7 @@ public static class ColorAnimationExtensions_TimePicker
     /// </summary>
     public static Task TitleColorTo(this TimePicker timePicker, Color toColor, uint rate = 16, uint length = 250, Easing easing = null)
     {
-        Color currentColor = (Color)timePicker.GetType().GetProperty("TitleColor").GetValue(timePicker);
+        Color currentColor = (Color)timePicker.GetType().GetProperty("TitleColor").GetValue(timePicker) ?? Colors.Transparent;
 
         if (timePicker.AnimationIsRunning("TitleColorAnimation"))
             timePicker.AbortAnimation("TitleColorAnimation");
@@ -740,7 +739,7 @@ public static class ColorAnimationExtensions_RadioButton
     /// </summary>
     public static Task BorderColorTo(this RadioButton button, Color toColor, uint rate = 16, uint length = 250, Easing easing = null)
     {
-        Color currentColor = (Color)button.GetType().GetProperty("BorderColor").GetValue(button);
+        Color currentColor = (Color)button.GetType().GetProperty("BorderColor").GetValue(button) ?? Colors.Transparent;
 
         if (button.AnimationIsRunning("BorderColorAnimation"))
             button.AbortAnimation("BorderColorAnimation");
@@ -766,7 +765,7 @@ public static class ColorAnimationExtensions_RadioButton
     {
         TaskCompletionSource<bool> animationCompletionSource = new TaskCompletionSource<bool>();
 
-        Color currentColor = (Color)button.GetType().GetProperty("BackgroundColor").GetValue(button);
+        Color currentColor = (Color)button.GetType().GetProperty("BackgroundColor").GetValue(button) ?? Colors.Transparent;
 
         if (button.AnimationIsRunning("BackgroundColorAnimation"))
             button.AbortAnimation("BackgroundColorAnimation");
@@ -789,7 +788,7 @@ public static class ColorAnimationExtensions_RadioButton
     /// </summary>
     public static Task TextColorTo(this RadioButton button, Color toColor, uint rate = 16, uint length = 250, Easing easing = null)
     {
-        Color currentColor = (Color)button.GetType().GetProperty("TextColor").GetValue(button);
+        Color currentColor = (Color)button.GetType().GetProperty("TextColor").GetValue(button) ?? Colors.Transparent;
 
         if (button.AnimationIsRunning("TextColorAnimation"))
             button.AbortAnimation("TextColorAnimation");
