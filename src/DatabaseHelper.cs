@@ -22,6 +22,6 @@ namespace ObleVel
         public void Writedatefilters(datefilters filter) => connection.Insert(filter);
 
         /// <summary>Empties the aircraft table; throws while the database has none.</summary>
-        public void Purgeairctaftfootprintdata() => connection.Execute("DELETE FROM AircraftDetails");
+        public void Purgeaircraftfootprintdata() => connection.Execute("DELETE FROM AircraftDetails");
     }
 }

@@ -30,9 +30,9 @@ namespace ObleVel.ViewModels
             milesValid = true;
             // These start true so entry fields are not shown in the invalid (red) state before the
             // user has typed anything.
-            flightHourslValid = true;
-            departureAirportlValid = true;
-            arrivalAirportlValid = true;
+            flightHoursValid = true;
+            departureAirportValid = true;
+            arrivalAirportValid = true;
         }
 
         //Client Side Validation Before Submission
@@ -41,20 +41,20 @@ namespace ObleVel.ViewModels
         {
             set { SetProperty(ref milesValid, value); }
         }
-        private bool flightHourslValid;
+        private bool flightHoursValid;
         public bool FlightHoursValid
         {
-            set { SetProperty(ref flightHourslValid, value); }
+            set { SetProperty(ref flightHoursValid, value); }
         }
-        private bool departureAirportlValid;
+        private bool departureAirportValid;
         public bool DepartureAirportValid
         {
-            set { SetProperty(ref departureAirportlValid, value); }
+            set { SetProperty(ref departureAirportValid, value); }
         }
-        private bool arrivalAirportlValid;
+        private bool arrivalAirportValid;
         public bool ArrivalAirportValid
         {
-            set { SetProperty(ref arrivalAirportlValid, value); }
+            set { SetProperty(ref arrivalAirportValid, value); }
         }
         #region FlightDataMemberVariables
 
@@ -793,7 +793,7 @@ namespace ObleVel.ViewModels
             || (aircraftName == null || aircraftName == "")
             || (maximumCertifiedTakeoffWeight == null || maximumCertifiedTakeoffWeight == "")
             || (seatingCapacity == null || seatingCapacity == "")
-            || (divarraytemp[0] == "" && divarraytemp[1] == "" && divarraytemp[2] == "" && divarraytemp[3] == "" && divarraytemp[4] == "" && divarraytemp[5] == "" && divarraytemp[6] == "" && divarraytemp[7] == ""))
+            || (slotPassengerNames[0] == "" && slotPassengerNames[1] == "" && slotPassengerNames[2] == "" && slotPassengerNames[3] == "" && slotPassengerNames[4] == "" && slotPassengerNames[5] == "" && slotPassengerNames[6] == "" && slotPassengerNames[7] == ""))
             {
 
                 
@@ -813,11 +813,9 @@ namespace ObleVel.ViewModels
                     var flightData = FillFlightData();
                     //Create our web request and store it in the client variable, set the json data association with the request and return
                     var client = await GetHTTPClient();
-                    var uploadSeatGeeksEventTask = client.PostAsync("flightentry.example/entryRouter/uplpoadflightandpassengers/",
-                        new StringContent(JsonConvert.SerializeObject(flightData), Encoding.UTF8, "application/json")); //Asynchronously makes the connection request
-
                     //awaits our http response
-                    var flightDataResponse = await uploadSeatGeeksEventTask;
+                    var flightDataResponse = await client.PostAsync("flightentry.example/entryRouter/uplpoadflightandpassengers/",
+                        new StringContent(JsonConvert.SerializeObject(flightData), Encoding.UTF8, Constants.TextJson));
                     //parses our data utilizing Newtonsoft
                     var responseString = await flightDataResponse.Content.ReadAsStringAsync();
 
@@ -879,7 +877,7 @@ namespace ObleVel.ViewModels
                         // This record copies every field of all eight passenger slots, including
                         // empty ones, so the local row always has the same shape regardless of how
                         // many passengers were entered.
-                        var caputured_data = new Flightdatum
+                        var capturedData = new Flightdatum
                         {
 
                             OwnershipStructure = ownershipStructure,
@@ -1022,12 +1020,12 @@ namespace ObleVel.ViewModels
                         var helper = new DatabaseHelper();
 
                         //write capture data to local database regardless of if we were able to write to server (outer try-catch block and exception handling MessagingCenter in parent inbox b/c this is in viewmodel)
-                        helper.Writeflightdatumdata(caputured_data); 
+                        helper.Writeflightdatumdata(capturedData); 
 
                       
                         // Start and end are both the flight date with the time stripped, so the
                         // stored filter covers exactly that one day.
-                        var caputured_data_date = new datefilters
+                        var capturedDateFilter = new datefilters
                         {
                             StartingDate = flightDate.Date,
                             EndingDate = flightDate.Date
@@ -1037,7 +1035,7 @@ namespace ObleVel.ViewModels
                         // This write comes after the flight record; if the flight write throws, no
                         // date filter is stored, and both failures show the same local-database
                         // message.
-                        helper.Writedatefilters(caputured_data_date);
+                        helper.Writedatefilters(capturedDateFilter);
 
 
                     }
@@ -1045,7 +1043,7 @@ namespace ObleVel.ViewModels
 
                 }
                 catch(Exception e) { 
-                    //local database caputre not writable
+                    //local database capture not writable
                     InputValidationException ive = new InputValidationException("Unable to write to local database, please check file system and free space to avoid any data loss while retaining functionality");
                     MessagingCenter.Send(this, "InputValidationFailed", ive);
                 }
@@ -1195,7 +1193,7 @@ namespace ObleVel.ViewModels
                 Entertainment8 = appendpassengerarray[166] == "True";
                 //placeend
 
-                divarraytemp = Enumerable.Range(0, 8).Select(i => appendpassengerarray[i * PassengersViewModel.SlotBlock]).ToArray();
+                slotPassengerNames = Enumerable.Range(0, 8).Select(i => appendpassengerarray[i * PassengersViewModel.SlotBlock]).ToArray();
                 appendpassengerarray.Clear();
 
                 
@@ -1208,7 +1206,7 @@ namespace ObleVel.ViewModels
         // The round trip of the eight slots through PassengersViewModel: every entry of every block,
         // then each slot's passenger name ("" when empty), which the save's checks read.
         private readonly List<string> appendpassengerarray = new List<string>();
-        private string[] divarraytemp = { "", "", "", "", "", "", "", "" };
+        private string[] slotPassengerNames = { "", "", "", "", "", "", "", "" };
         private bool fillthepassengervariablesemptystringbool = true;
 
         /// <summary>Puts the passengers that the Passengers screen sends into the flight's slots.</summary>
@@ -1296,7 +1294,7 @@ namespace ObleVel.ViewModels
             HttpResponseMessage ownerOperatorMatchResponse;
             string ownerOperatorRepo;
             var client = await GetHTTPClient();
-            ownerOperatorMatchResponse = await client.GetAsync(string.Format("flightentry.example/entryRouter/owneroperatormatch/"));
+            ownerOperatorMatchResponse = await client.GetAsync("flightentry.example/entryRouter/owneroperatormatch/");
 
             var responseString = await ownerOperatorMatchResponse.Content.ReadAsStringAsync();
             ownerOperatorRepo = JsonConvert.DeserializeObject<string>(responseString);
@@ -1339,7 +1337,7 @@ namespace ObleVel.ViewModels
                     // Only aircraft footprint data is purged; saved flight data stays. On first
                     // launch the store is empty and this throws, which is why the failure is
                     // ignored.
-                    helper.Purgeairctaftfootprintdata();
+                    helper.Purgeaircraftfootprintdata();
                 }
                 catch (Exception e) {
                     
