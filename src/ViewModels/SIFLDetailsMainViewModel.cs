@@ -27,14 +27,14 @@ namespace ObleVel.ViewModels
         public SIFLDetailsMainViewModel()
         {
 
-            UpdateResults = new Command(async () => await SIFLDetailsRecieve());
+            UpdateResults = new Command(async () => await SIFLDetailsReceive());
 
 
 
 
         }
 
-        public string CurrentYear { get => currentYear; set { currentYear = value.ToString(); OnPropertyChanged(); } }
+        public string CurrentYear { get => currentYear; set { currentYear = value; OnPropertyChanged(); } }
 
         public ObservableCollection<SIFLDetails> SIFLResultsList
         {
@@ -49,7 +49,7 @@ namespace ObleVel.ViewModels
 
 
 
-        async Task SIFLDetailsRecieve()
+        async Task SIFLDetailsReceive()
         {
             try
             {

@@ -27,14 +27,14 @@ namespace ObleVel.ViewModels
         public ShowPassengersViewModel()
         {
 
-            UpdateResults = new Command(async () => await PassengersDetailsRecieve());
+            UpdateResults = new Command(async () => await PassengersDetailsReceive());
 
             
 
 
         }
 
-        public string CurrentYear { get => currentYear; set { currentYear = value.ToString(); OnPropertyChanged(); } }
+        public string CurrentYear { get => currentYear; set { currentYear = value; OnPropertyChanged(); } }
 
         public ObservableCollection<Passengers2> PassengersResultsList
         {
@@ -49,7 +49,7 @@ namespace ObleVel.ViewModels
         
 
 
-        async Task PassengersDetailsRecieve()
+        async Task PassengersDetailsReceive()
         {
             try
             {
