@@ -310,7 +310,7 @@ public class AccountViewModel : BaseViewModel
     //Command: Show Privacy Policy
     async void OnShowPrivacyPolicy()
     {
-        await Browser.OpenAsync("https://www.vendor-site.example/Applications/FuelTax/privacy-policy.html", BrowserLaunchMode.SystemPreferred);
+        await Browser.OpenAsync(Constants.PrivacyPolicyUrl, BrowserLaunchMode.SystemPreferred);
         Shell.Current.FlyoutIsPresented = false;
         (Application.Current.MainPage as AppShell).ShowLoading(false);
     }
@@ -318,7 +318,7 @@ public class AccountViewModel : BaseViewModel
     //Command: Show Terms And Conditions
     async void OnShowTermsConditions()
     {
-        await Browser.OpenAsync("https://www.vendor-site.example/Applications/FuelTax/terms-and-conditions.html", BrowserLaunchMode.SystemPreferred);
+        await Browser.OpenAsync(Constants.TermsConditionsUrl, BrowserLaunchMode.SystemPreferred);
         Shell.Current.FlyoutIsPresented = false;
         (Application.Current.MainPage as AppShell).ShowLoading(false);
 

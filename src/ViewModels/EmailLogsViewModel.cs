@@ -69,13 +69,13 @@ public partial class EmailLogsViewModel : ObservableObject
                 flightRoot.Advisor = AdvisorEmailAddress;
 
                 string jsonString = JsonConvert.SerializeObject(flightRoot);
-                StringContent content = new StringContent(jsonString, Encoding.UTF8, "application/json");
+                StringContent content = new StringContent(jsonString, Encoding.UTF8, Constants.TextJson);
 
                 // MaxResponseContentBufferSize of 256000 bytes makes reading a larger reply throw
                 // instead of buffering it.
                 using (var httpClient = new HttpClient() { MaxResponseContentBufferSize = 256000 })
                 {
-                    httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+                    httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue(Constants.TextJson));
 
                     // send POST request
                     using (var response = await httpClient.PostAsync(Constants.FlightLogApiUrl + "EmailFlights", content))
@@ -102,11 +102,11 @@ public partial class EmailLogsViewModel : ObservableObject
                 passengerRoot.Passengers = PassengerDataForEmail;
 
                 string jsonString = JsonConvert.SerializeObject(passengerRoot);
-                StringContent content = new StringContent(jsonString, Encoding.UTF8, "application/json");
+                StringContent content = new StringContent(jsonString, Encoding.UTF8, Constants.TextJson);
 
                 using (var httpClient = new HttpClient() { MaxResponseContentBufferSize = 256000 })
                 {
-                    httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+                    httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue(Constants.TextJson));
 
                     // send POST request
                     using (var response = await httpClient.PostAsync(Constants.FlightLogApiUrl + "EmailLogs", content))
