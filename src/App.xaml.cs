@@ -11,14 +11,14 @@ namespace ObleVel
         /// In seconds; at 150 a request may wait two and a half minutes before HttpClient gives up
         /// with a timeout.
         /// </summary>
-        private const int _downloadImageTimeoutInSeconds = 150;
+        private const int _requestTimeoutInSeconds = 150;
         /// <summary>
         /// One static client is shared by the whole app; its Timeout can only be set before the
         /// first request is sent, so change it here and not at the call site.
         /// </summary>
         public static readonly HttpClient client = new()
         {
-            Timeout = TimeSpan.FromSeconds(_downloadImageTimeoutInSeconds)
+            Timeout = TimeSpan.FromSeconds(_requestTimeoutInSeconds)
         };
 	}
 	
